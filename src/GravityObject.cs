@@ -1,0 +1,8 @@
+using UnityEngine;
+public class GravityObject : MonoBehaviour
+ {
+     void FixedUpdate()
+     {
+         GravityBody.GravityForce();
+     }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NPCAnimation : ScriptableObject {
+    public float AnimationSpeed;
+    public int AnimationSet;
+
+    void NpcAnimation(GameObject npcAnimator) {
+    }
+}

@@ -1,0 +1,124 @@
+using UnityEngine;
+
+public class TTSpeechBuffer : MonoBehaviour
+{
+	public TTSpeechData speakData;
+
+	#region buffer
+	int buffIndex;
+	float timeBuff;
+	int outBuff;
+	float[] timeBuffer;
+	string[] strBuffer;
+
+	int [] test;
+	int timer;
+	string speakOld;
+	string prevSpeak;
+	#endregion
+	
+	#region loadUp
+	void Start ()
+	{
+		buffIndex = 0;
+		timeBuff = 4f;
+		outBuff = 0;
+		timeBuffer = new float[speakData.BufferLength];
+		strBuffer = new string[speakData.BufferLength];
+		test = new int[speakData.BufferLength];
+		speakOld = "t2s";
+		speakData.textInput = speakOld;
+	}
+	#endregion
+	#region mainLoop
+	void Update()
+	{
+		string tmpStr = string.Empty;
+		string speakIn = string.Empty;
+
+		speakIn = speakData.textInput;
+
+		if (smartTest(speakIn)) // test if buffer contain the same message again. If so bin the second one.
+		{
+			int speakInLen = 0;
+			if (speakIn != "t2s" && prevSpeak != speakIn)
+			{
+				prevSpeak = speakIn;
+				strBuffer[buffIndex] = speakIn;
+				speakInLen = speakIn.Length;
+				test[buffIndex] = speakInLen;
+				speakIn = string.Empty;
+			}
+			if (strBuffer[buffIndex] != string.Empty)
+			{
+				speakData.textInput = "t2s";
+				timeBuffer[buffIndex] = speakInLen * speakData.Speed * speakData.speedMultiply;
+				buffIndex++;
+				if (buffIndex >= strBuffer.Length){buffIndex = 0;}
+			}
+		}
+
+		if (strBuffer[outBuff] != string.Empty && timeBuff <= 0f)
+		{
+			tmpStr = strBuffer[outBuff];
+			strBuffer[outBuff] = string.Empty;
+			timeBuff = timeBuffer[outBuff];
+			timeBuffer[outBuff] = 0f;
+		}
+
+		if (timeBuff > 0f)
+		{
+			timeBuff -= 1f * Time.deltaTime;
+			if (timeBuff <= 0f)
+			{
+				timeBuff = -1;
+				outBuff++;
+				if (outBuff >= strBuffer.Length) {outBuff = 0;}
+			}
+			speakData.speakSpeed = timeBuff;
+		}
+		if (tmpStr != string.Empty && tmpStr != speakOld)
+		{
+			speakData.textOutput = tmpStr;
+			speakOld = tmpStr;
+			tmpStr = string.Empty;
+		}
+
+	}
+	#endregion
+
+	public int iStringFind(string inStr, string strFind, bool lcase)
+	{
+		int retv = -1;
+		if (!lcase) {inStr = iStringToLower(inStr);}
+		for (int i = 0; i < inStr.Length; ++i)
+		{
+			int strPos = inStr.IndexOf(strFind, i);
+			if ( strPos >= 0) {return i;}
+		}
+		return retv;
+	}
+
+	public string iStringToLower(string inStr)
+	{
+		return inStr.ToLower();
+	}
+
+	private bool smartTest(string txtIn)
+	{
+		bool retVal = true;
+		foreach(int itm in test)
+		{
+			if (itm == txtIn.Length)
+			{
+				if (strBuffer[buffIndex] == txtIn) 
+				{
+					strBuffer[outBuff] = string.Empty;
+					retVal = false;
+					return retVal;
+				}
+			}
+		}
+		return retVal;
+	}
+}
