@@ -128,7 +128,7 @@ public class EquipmentMarket : MonoBehaviour {
     {
         FindObjectOfType<SoundManager>().aPlay("menuButton");
         localMemory = 229;
-        totalProducts = products.Length - 2;
+        totalProducts = products.Length - 1;
         sBool = false;
         SaveButton.SetActive(true);
         NextButton.SetActive(false);

@@ -143,7 +143,7 @@ public class GalaxySectors : MonoBehaviour
 		infoOwner=stringFunction.iStringReplace(infoOwner, "\t", string.Empty);;
 		varr=localpath+"/ZenveLio/G5 Galactic Highway/Resources/LogFile/"+infoOwner+"-Log file.log";
 		if(!File.Exists(varr))
-			varr=localpath+"/ZenveLio/G5 Galactic Highway/Resources/LogFile/KestrelLog file.log";
+			varr=localpath+"/ZenveLio/G5 Galactic Highway/Resources/LogFile/JamersonLog file.log";
 		fileFunctions.LoadLogFile(varr);
 		
 		

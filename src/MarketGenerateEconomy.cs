@@ -1,9 +1,9 @@
 /*
  * Derives a market of sixteen commodities from a pseudo-random fluctuation and the economy value
- * in slot 204. Market calls setMarket, which draws the fluctuation from myrand and passes both
+ * in slot 202. Market calls setMarket, which draws the fluctuation from myrand and passes both
  * values to genmarket. For each commodity, checkCargo first reads the previous line at slot 211
- * onward, so held cargo and the last purchase cost carry into the new line. When the player's log
- * file exists, that line is written back to the same slot and to the log.
+ * onward, so held cargo and the last purchase cost carry into the new line. When the log folder
+ * exists, that line is written back to the same slot and to the commander's market trade file.
  */
 using System.IO;
 using UnityEngine;
@@ -50,7 +50,7 @@ public class MarketGenerateEconomy : ScriptableObject
     bool setMarket()
 	{
 		int fluct=myrand();
-		int ecomome=stringMemory.iGlobalStringGetInt(204);
+		int ecomome=stringMemory.iGlobalStringGetInt(202);
 		genmarket(fluct,ecomome);
 		return true;
 	}
@@ -147,7 +147,7 @@ public class MarketGenerateEconomy : ScriptableObject
 			localpath=stringFunction.iStringReplace(localpath,"\\","/");
 			pn=stringFunction.iStringReplace(pn, "\t", string.Empty);
 			string filen=localpath+("/ZenveLio/G5 Galactic Highway/Resources/LogFile/Market Trade-"+pn+" .txt");
-			if(File.Exists(filen))
+			if(Directory.Exists(Path.GetDirectoryName(filen)))
 			{
         	
         	fileFunctions.iFileSaveText(filen,outPutDescription);
@@ -160,7 +160,7 @@ public class MarketGenerateEconomy : ScriptableObject
 				i=products.Length-1;
 	        }
 	        else
-				Debug.Log("Error: File does not exist. "+filen);
+				Debug.Log("Error: Folder does not exist. "+filen);
 		}
     }
     

@@ -26,6 +26,7 @@ public class SpaceShipMovement : MonoBehaviour
 	private Transform spaceCraftT;
 	private Rigidbody spaceCraftRB;
 	private MeshRenderer[] shipRend;
+	private GameObject shield;
 
 	// Switches
 	private bool SwitchShowHide;
@@ -50,6 +51,7 @@ public class SpaceShipMovement : MonoBehaviour
 
 		spaceCraftT = this.transform;
 		spaceCraftRB = this.GetComponent<Rigidbody>();
+		shield = GameObject.FindWithTag("ShieldMesh");
 
 		pitch = 0;
 		yaw = 0;
@@ -175,6 +177,14 @@ public class SpaceShipMovement : MonoBehaviour
 				}
 			}
 
+			repeat = 60;
+		}
+
+		if (Input.GetKey(KeyCode.S) && repeat < 0)
+		{
+			bool shieldOn = stringMemory.iGlobalStringGet(7) != "Shield On";
+			stringMemory.iGlobalStringSet(shieldOn ? "Shield On" : "Shield Off", 7);
+			shield.SetActive(shieldOn);
 			repeat = 60;
 		}
 	}

@@ -243,10 +243,9 @@ public void OptLogFileBrowser()
 	
 	const string constPath = @"%USERPROFILE%\My Documents";
 	string docPath = Environment.ExpandEnvironmentVariables(constPath);
+	docPath = stringFunction.iStringReplace(docPath, @"\", @"/");
 	string logFilePath = docPath + @"/ZenveLio/G5 Galactic Highway/Resources/LogFile/JamersonLog file.log";
-	logFilePath = stringFunction.iStringReplace(logFilePath, @"\", @"/");
 	
-	DirectoryInfo logFolder = new DirectoryInfo(logFilePath);
 	
 		
 	if (!File.Exists(logFilePath)) 
@@ -288,7 +287,7 @@ public void OptLogFileBrowser()
 		}
 
 		tmpPath = docPath  + "/ZenveLio/G5 Galactic Highway/Resources/LogFile/";
-		FileInfo[] texFile = logFolder.GetFiles(tmpPath + "*.log");
+		FileInfo[] texFile = new DirectoryInfo(tmpPath).GetFiles("*.log");
 		OptOpenFileText.fontSize = 14;
 		var tmpPos = OptScrollViewRect.transform.localPosition;
 		tmpPos.y =  dataDisplay.y;

@@ -124,7 +124,7 @@ class EnemySpaceShipAi : MonoBehaviour {
 				
 				// =============  is the computer active ? ============================= 
 
-				if (engineOn != "off") {
+				if (engineOn != "OFF") {
 
 					// =============  initiate firing of weapon ============================= 
 

@@ -211,7 +211,7 @@ public class getClosePlanets : MonoBehaviour
 
         // get current planet index and
         int mammoth = 255 + currentplan;
-        int totPlan = stringMemory.iGlobalStringGetInt(193);
+        int totPlan = stringMemory.iGlobalStringGetInt(209);
 
         //get closetplanet data from node
         planStr = stringMemory.iGlobalStringGet(mammoth);

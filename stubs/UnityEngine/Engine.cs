@@ -71,10 +71,10 @@ namespace UnityEngine
         public static IEnumerable<GameObject> AllSceneObjects() => SceneObjects();
 
         /// <summary>A prefab: an asset outside the scene, found by nothing until Instantiate copies it in.</summary>
-        public static GameObject NewPrefab(string name, params Type[] types)
+        public static GameObject NewPrefab(string name, params Type[] types) => AsPrefab(new GameObject(name, types));
+        public static GameObject AsPrefab(GameObject go)
         {
-            var go = new GameObject(name, types);
-            go.isAsset = true;
+            go.transform.root.gameObjectRef.isAsset = true;
             return go;
         }
 

@@ -81,7 +81,7 @@ namespace UnityEngine
         }
         void Collect<T>(Transform t, bool includeInactive, List<T> list)
         {
-            if (!includeInactive && !t.gameObjectRef.activeInHierarchy && t != transform) return;
+            if (!includeInactive && !t.gameObjectRef.activeInHierarchy) return;
             list.AddRange(t.gameObjectRef.components.OfType<T>());
             foreach (var child in t.children) Collect(child, includeInactive, list);
         }

@@ -1,0 +1,14 @@
+// Scene 1: part of the game scene (see GameScene.cs).
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class GameScene
+{
+    static void BuildShip()
+    {
+    }
+
+    static void LinkShip()
+    {
+    }
+}
