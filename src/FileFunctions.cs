@@ -127,7 +127,7 @@ public class FileFunctions : ScriptableObject {
     //  write line into file at the markings
     //            write into file file selected by Handle streamWriter
     public void iFileStringWrite(StreamWriter Handle, string line, bool OverWrite) {
-        Handle.WriteLine(line, OverWrite);
+        Handle.WriteLine(line);
     }
 
     //  Once done, close the stream, or file. 

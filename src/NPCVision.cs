@@ -11,7 +11,6 @@ public class NPCVision : ScriptableObject {
         Vector3 dir = target.position - npcT.position;
         float angle = Vector3.Angle(dir, visionDirection(npcT, "up"));
         if (angle < fieldOfView) {
-            fieldOfView = angle;
             Debug.Log("angle " + angle);
             return true;
         }

@@ -36,7 +36,7 @@ public class SteeringAvoid : ScriptableObject {
             float targetRadius = avoidObj.transform.localScale.x + distanceBetween;
             float strength = sepMaxAcceleration * (distanceBetween - distance) / (distanceBetween - npcRadius - targetRadius);
             direction.Normalize();
-            desiredV += direction * strength;
+            desiredV += direction * Mathf.Abs(strength);
         }
         return desiredV;
     }
