@@ -58,6 +58,8 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform) || typeof(UI.Graphic).IsAssignableFrom(type) || typeof(UI.Selectable).IsAssignableFrom(type) || type == typeof(Canvas))
+                UseRectTransform();
             if (type == typeof(Transform) || type == typeof(RectTransform)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
@@ -65,6 +67,20 @@ namespace UnityEngine
             Serializer.FillDefaults(c);
             Engine.Added(c);
             return c;
+        }
+
+        /// <summary>UI components need a RectTransform: it takes the Transform's place, as in Unity.</summary>
+        void UseRectTransform()
+        {
+            var old = transform;
+            if (old is RectTransform) return;
+            var rt = new RectTransform { gameObjectRef = this, parentRef = old.parentRef, children = old.children };
+            rt.localPosition = old.localPosition;
+            rt.localRotation = old.localRotation;
+            rt.localScale = old.localScale;
+            if (old.parentRef != null) old.parentRef.children[old.parentRef.children.IndexOf(old)] = rt;
+            foreach (var child in rt.children) child.parentRef = rt;
+            components[0] = rt;
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
