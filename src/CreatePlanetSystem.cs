@@ -122,7 +122,7 @@ public class CreatePlanetSystem : MonoBehaviour
         }
 
         // DATA: stores name and short star code
-        string s = stringMemory.iGlobalStringGet(256 + g); //256
+        string s = stringMemory.iGlobalStringGet(255 + g); //255
 
         string[] star = stringFunction.iStringSplit(s, ","); //break into star code
 

@@ -45,7 +45,7 @@ using System.Collections.Generic;
 
 
 
-                Vector3 heading = col.transform.position - ownRBTrans.position;
+                Vector3 heading = ownRBTrans.position - col.transform.position;
                 heading.z = 0f;
 
                  // can be implemented as gravitational force.
