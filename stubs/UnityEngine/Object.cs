@@ -55,7 +55,8 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
-            foreach (var go in Engine.SceneObjects())
+            // the newest object first, as Unity lists them
+            foreach (var go in Engine.SceneObjects().Reverse())
             {
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
