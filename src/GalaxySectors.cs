@@ -270,10 +270,13 @@ public class GalaxySectors : MonoBehaviour
       psy.radius=256*(((int)(ss.w2>>8)&15)+11)+(int)psy.x;
       
       string stringpurpose9=psy.radius.ToString();
+      if(properties.planNumber==properties.curPlanet)
+      {
       stringMemory.iGlobalStringSet(psy.radius+string.Empty,200);//planet radius
 	  stringMemory.iGlobalStringSet(psy.radius+string.Empty,200);//planet radius
 	  stringMemory.iGlobalStringSet(psy.govtype+string.Empty,172);
 	  stringMemory.iGlobalStringSet(psy.govtype+string.Empty,172);
+      }
       // HC copies economy, and hazard is twice the economy as text; both go into the record
       // unchanged.
       psy.HC=psy.economy;
@@ -324,8 +327,11 @@ public class GalaxySectors : MonoBehaviour
       // Drops the trailing semicolon, giving six values such as 4;0;1;5;2;3 for slot 173 and
       // planetFrame.
       rndPlanetFrame=stringFunction.iStringLeft(rndPlanetFrame,rndPlanetFrame.Length-1);
+      if(properties.planNumber==properties.curPlanet)
+      {
       stringMemory.iGlobalStringSet(rndPlanetFrame,173);
       stringMemory.iGlobalStringSet(rndPlanetFrame,173);
+      }
       psy.planetFrame=rndPlanetFrame;
       
       // When homeSystem is 0, the fourth pair adds only names[7]; otherwise both of its letters

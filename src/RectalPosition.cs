@@ -39,6 +39,7 @@ public class RectalPosition : MonoBehaviour {
 	void Update () {
 
         //Change displayed camera if controller switched
+        idx = camIdx;
         if (idx != prevIdx)
         {
             swapCam = cameras[idx];

@@ -1,0 +1,113 @@
+// Flight, cameras, shield, speech and the way back to the menu (JOBS.md 9-11, 26, 27), through
+// the start.
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class FlightTests
+{
+    [Fact]
+    public void EnterStartsTheEnginesAndTheArrowsAndWFlyTheShip()
+    {
+        using var game = new Game();
+        game.Play();
+        var ship = GameObject.Find("G5PlayerShip").transform;
+        game.Run("LeftArrow 30");
+        Assert.Equal(Quaternion.identity, ship.rotation);   // engines off: the keys do nothing
+        var on = game.Run("Return");
+        Assert.Contains("sound: machine_1", on);
+        Assert.Contains("sound: EngineLoop", on);
+        Assert.Equal("ON", Game.Slot(130));
+
+        Input.Hold(new[] { KeyCode.LeftArrow });
+        var turning = game.Run("wait 0.5", "look");
+        Input.Hold(new KeyCode[0]);
+        Assert.Contains("sound: RetroRockets", turning);
+        Assert.Contains("  RetroRocketSTL ", turning);
+        Assert.Contains("  RetroRocketSBL ", turning);
+        Assert.DoesNotContain("  RetroRocketSTL ", game.Run("wait 0.1", "look"));
+        Assert.True(ship.forward.x < -0.3f);   // turned to the left
+
+        var from = ship.position;
+        game.Run("W 60");
+        Assert.True(Vector3.Dot(ship.position - from, ship.forward) > 5f);
+        from = ship.position;
+        game.Run("KeypadPlus", "wait 2");
+        Assert.True(Vector3.Dot(ship.position - from, ship.forward) > 4f);
+
+        game.Run("wait 8");
+        Assert.True(float.Parse(Game.Slot(8), System.Globalization.CultureInfo.InvariantCulture) > 0f);   // hull temperature
+        game.Run("Return");
+        Assert.Equal("OFF", Game.Slot(130));
+    }
+
+    [Fact]
+    public void VCyclesTheFiveViewsAndTheFifthIsTheFixedCamera()
+    {
+        using var game = new Game();
+        game.Play();
+        var follow = GameObject.Find("FollowCamera").transform;
+        Assert.StartsWith("camera: FollowCamera", game.Run("V", "wait 1", "look"));
+        Assert.True(follow.position.z > 50f);   // the second view looks back from ahead of the ship
+        Assert.StartsWith("camera: FollowCamera", game.Run("V", "V", "look"));
+        Assert.StartsWith("camera: FixedCamera", game.Run("V", "look"));
+        Assert.StartsWith("camera: FollowCamera", game.Run("V", "look"));
+    }
+
+    [Fact]
+    public void ShieldTurnsOnAndOffAndHoldsOffThePiratesHits()
+    {
+        using var game = new Game();
+        game.Play();
+        var shield = GameObject.FindWithTag("ShieldMesh");
+        game.Run("S", "wait 0.5");   // S and Enter wait 0.6 s after each other
+        Assert.Equal("Shield On", Game.Slot(7));
+        Assert.True(shield.activeSelf);
+        game.Run("Return");
+        Assert.DoesNotContain("PlasmaExplosion", CombatTests.UnderFire(game, 6));
+        Assert.Equal("Shield On", Game.Slot(7));
+        game.Run("wait 0.5", "S");
+        Assert.Equal("Shield Off", Game.Slot(7));
+        Assert.False(shield.activeSelf);
+    }
+
+    [Fact]
+    public void ASentenceHandedToTheSpeechDataIsSpokenIntoSpeechWav()
+    {
+        using var game = new Game();
+        game.Play();
+        game.Run("wait 5");
+        var wav = Path.Combine(game.Work, "speech.wav");
+        File.Delete(wav);
+        var speech = UnityEngine.Object.FindObjectOfType<TTSpeechBuffer>().speakData;
+        Assert.Equal("t2s", speech.textInput);   // the buffer is ready
+        speech.textInput = "Docking computers on.";
+        game.Run("wait 0.1");
+        // espeak runs on its own: no frames run while the file is awaited, so nothing else is spoken.
+        var clock = Stopwatch.StartNew();
+        byte[] bytes = new byte[0];
+        while (clock.Elapsed.TotalSeconds < 20)
+        {
+            try { bytes = File.Exists(wav) ? File.ReadAllBytes(wav) : new byte[0]; } catch (IOException) { }
+            if (bytes.Length > 44 && BitConverter.ToInt32(bytes, 4) == bytes.Length - 8) break;   // the header is written last
+            System.Threading.Thread.Sleep(100);
+        }
+        Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(bytes, 0, 4));
+        Assert.Equal(bytes.Length - 8, BitConverter.ToInt32(bytes, 4));
+        Assert.True(bytes.Length > 20000, "speech.wav holds " + bytes.Length + " bytes");
+    }
+
+    [Fact]
+    public void F1KeepsTheCommandersNameAndLoadsTheMenu()
+    {
+        using var game = new Game();
+        game.Play();
+        PlayerPrefs.SetString("pName", "");
+        var back = game.Run("F1");
+        Assert.Contains("scene: 0", back);
+        Assert.Contains("] Play", back);
+        Assert.Equal("Jamerson", PlayerPrefs.GetString("pName"));
+    }
+}
