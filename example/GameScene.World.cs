@@ -221,7 +221,7 @@ public static partial class GameScene
         }
 
         // Explosion of a destroyed pirate (and of a missile's hit).
-        var bigBang = Kit.Prefab("ExplosionBig", typeof(ParticleSystem), typeof(MeshRenderer));
+        var bigBang = Kit.Prefab("ExplosionBig", typeof(MeshRenderer));
         var explosion = Kit.Add<Explosion>("Explosion");
         explosion.Set("ExplosionPrefab", bigBang);
         explosion.Set("Scale", new Vector3(30, 30, 30));
@@ -233,9 +233,9 @@ public static partial class GameScene
         explosionEffects = Kit.Add<ExplosionEffects>("ExplosionEffects");
         explosionEffects.explodes = new[]
         {
-            new Explode { ExplosionName = "BigExplosion", exScale = 3, ExplosionPrefab = Kit.Prefab("BigExplosion", typeof(ParticleSystem), typeof(MeshRenderer)) },
-            new Explode { ExplosionName = "FlameEffect", exScale = 2, ExplosionPrefab = Kit.Prefab("FlameEffect", typeof(ParticleSystem), typeof(MeshRenderer)) },
-            new Explode { ExplosionName = "PlasmaExplosion", exScale = 1, ExplosionPrefab = Kit.Prefab("PlasmaExplosion", typeof(ParticleSystem), typeof(MeshRenderer)), ImpactPrefab = plasmaImpact },
+            new Explode { ExplosionName = "BigExplosion", exScale = 3, ExplosionPrefab = Kit.Prefab("BigExplosion", typeof(MeshRenderer)) },
+            new Explode { ExplosionName = "FlameEffect", exScale = 2, ExplosionPrefab = Kit.Prefab("FlameEffect", typeof(MeshRenderer)) },
+            new Explode { ExplosionName = "PlasmaExplosion", exScale = 1, ExplosionPrefab = Kit.Prefab("PlasmaExplosion", typeof(MeshRenderer)), ImpactPrefab = plasmaImpact },
         };
         Put(explosionEffects);
 
@@ -287,7 +287,7 @@ public static partial class GameScene
         missileRadar = missileObject.AddComponent<makeRadarObject>();
         Put(missileObject);
 
-        var damage = Kit.Prefab("ExplosionDamage", typeof(ParticleSystem), typeof(MeshRenderer));
+        var damage = Kit.Prefab("ExplosionDamage", typeof(MeshRenderer));
         Put(damage);
 
         var manager = Kit.Obj("GameManager");

@@ -15,8 +15,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = 1f / 60f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
     }
 
     public static class Engine
@@ -61,7 +59,6 @@ namespace UnityEngine
             fixedTime = 0;
             QuitRequested = false;
             Time.time = 0;
-            Time.frameCount = 0;
             Input.Reset();
             PlayerPrefs.DeleteAll();
             RenderSettings.skybox = null;
@@ -122,7 +119,6 @@ namespace UnityEngine
             }
             Time.time = next;
             Time.deltaTime = FrameTime;
-            Time.frameCount++;
             RunStarts();
             foreach (var b in Live()) if (b.update != null) Call(b.update);
             RunCoroutines();
@@ -255,10 +251,6 @@ namespace UnityEngine
         internal static void StopCoroutine(IEnumerator routine)
         {
             foreach (var c in coroutines.Where(c => c.stack.Contains(routine)).ToList()) StopCoroutine(c);
-        }
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (var c in coroutines.Where(c => c.owner == owner).ToList()) StopCoroutine(c);
         }
 
         static void RunCoroutines()

@@ -33,7 +33,6 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
         public string tag { get { return tagValue; } set { tagValue = value; } }
-        public int layer { get; set; }
         public bool CompareTag(string t) => tagValue == t;
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy
@@ -124,13 +123,6 @@ namespace UnityEngine
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneObjects().FirstOrDefault(g => g.tagValue == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects().Where(g => g.tagValue == tag && g.activeInHierarchy).ToArray();
-
-        public void SendMessage(string method) => SendMessage(method, null);
-        public void SendMessage(string method, object value)
-        {
-            foreach (var b in components.OfType<MonoBehaviour>().ToList()) Engine.Send(b, method, value);
-        }
     }
 
     public class Component : Object
@@ -149,8 +141,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => gameObjectRef.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObjectRef.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObjectRef.GetComponentInParent<T>();
-        public void SendMessage(string method) => gameObjectRef.SendMessage(method);
-        public void SendMessage(string method, object value) => gameObjectRef.SendMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -168,7 +158,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled => enabledValue && gameObjectRef.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -176,7 +165,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string method, float time) => StartCoroutine(InvokeLater(method, time));
         IEnumerator InvokeLater(string method, float time)
         {

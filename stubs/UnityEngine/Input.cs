@@ -57,17 +57,13 @@ namespace UnityEngine
         public static bool GetKey(string key) => GetKey(Parse(key));
         public static bool GetKeyDown(string key) => GetKeyDown(Parse(key));
         static KeyCode Parse(string key) => (KeyCode)Enum.Parse(typeof(KeyCode), key, true);
-        public static bool anyKey => held.Count > 0;
 
         public static float GetAxis(string name)
         {
             if (!axes.TryGetValue(name, out var keys)) throw new ArgumentException("Input Axis " + name + " is not setup.");
             return (GetKey(keys.Value) ? 1f : 0f) - (GetKey(keys.Key) ? 1f : 0f);
         }
-        public static float GetAxisRaw(string name) => GetAxis(name);
 
         public static bool GetMouseButtonDown(int button) => button == 0 && clickNow;
-        public static bool GetMouseButton(int button) => button == 0 && clickNow;
-        public static bool GetMouseButtonUp(int button) => false;
     }
 }

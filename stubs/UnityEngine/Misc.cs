@@ -9,9 +9,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Engine.Print("log: " + message);
         public static void LogWarning(object message) => Engine.Print("log: " + message);
-        public static void LogError(object message) => Engine.Print("log: " + message);
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public static class Application
@@ -26,9 +23,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { prefs[key] = value; }
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static void SetInt(string key, int value) { prefs[key] = value; }
-        public static int GetInt(string key) => prefs.TryGetValue(key, out var v) && v is int i ? i : 0;
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteAll() { prefs.Clear(); }
         public static void Save() { }
     }

@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         internal virtual float WorldRadius => 0.5f * MaxScale;
         internal virtual Vector3 WorldCenter => transform.position;
@@ -25,17 +24,10 @@ namespace UnityEngine
         internal override Vector3 WorldCenter => transform.TransformPoint(center);
     }
 
-    public class BoxCollider : Collider { }
-    public class MeshCollider : Collider { }
-    public class CapsuleCollider : Collider { }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
         public bool useGravity = true;
         public bool isKinematic;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -52,11 +44,6 @@ namespace UnityEngine
                 default: velocity += force; break;
             }
         }
-        public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force, ForceMode.Force);
-        public void AddRelativeForce(Vector3 force, ForceMode mode) => AddForce(transform.rotation * force, mode);
-        public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
     }
 
     public struct Ray
@@ -65,7 +52,6 @@ namespace UnityEngine
         Vector3 dir;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
         public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
-        public Vector3 GetPoint(float distance) => origin + dir * distance;
     }
 
     public struct RaycastHit
@@ -75,7 +61,6 @@ namespace UnityEngine
         public float distance { get; internal set; }
         public Vector3 normal { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public static class Physics
@@ -117,8 +102,6 @@ namespace UnityEngine
             {
                 if (rb.isKinematic) continue;
                 rb.transform.position += rb.velocity * dt;
-                if (rb.angularVelocity != Vector3.zero)
-                    rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * dt * Mathf.Rad2Deg, rb.angularVelocity) * rb.transform.rotation;
             }
         }
     }

@@ -7,9 +7,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
-        public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
         public void SetColor(string property, Color value) { color = value; }
     }
     public class Texture : Object
@@ -21,8 +18,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
     public class Font : Object { }
-    public class Sprite : Object { }
-    public class Mesh : Object { }
 
     public class Renderer : Component
     {
@@ -30,26 +25,14 @@ namespace UnityEngine
         Material[] mats = new Material[0];
         public Material sharedMaterial { get { return mats.FirstOrDefault(); } set { mats = new[] { value }; } }
         public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-        public Material[] materials { get { return mats; } set { mats = value ?? new Material[0]; } }
-        public Material[] sharedMaterials { get { return mats; } set { mats = value ?? new Material[0]; } }
     }
     public class MeshRenderer : Renderer { }
-    public class MeshFilter : Component { public Mesh mesh; }
-    public class ParticleSystem : Component
-    {
-        public void Play() { }
-        public void Stop() { }
-    }
 
     public class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[2];
-        public bool useWorldSpace = true;
-        public float startWidth = 1, endWidth = 1;
-        public Color startColor = Color.white, endColor = Color.white;
         public int positionCount { get { return points.Length; } set { System.Array.Resize(ref points, value); } }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) => points[index];
     }
 
     public enum LightType { Spot, Directional, Point, Area }
@@ -58,7 +41,6 @@ namespace UnityEngine
         public LightType type = LightType.Point;
         public float intensity = 1f;
         public float range = 10f;
-        public float spotAngle = 30f;
         public Color color = Color.white;
     }
 
@@ -93,7 +75,6 @@ namespace UnityEngine
     }
 
     public class AudioListener : Behaviour { }
-    public class FlareLayer : Behaviour { }
 
     public class AnimationClip : Object { }
     public class Animation : Behaviour
@@ -109,7 +90,6 @@ namespace UnityEngine
             playing = name;
             return true;
         }
-        public bool IsPlaying(string name) => playing == name;
         public void Stop() { playing = ""; }
     }
 }

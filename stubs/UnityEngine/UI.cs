@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public RenderMode renderMode;
-        public Camera worldCamera;
     }
 
     public class CanvasRenderer : Component { }
@@ -24,12 +23,9 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
@@ -40,13 +36,10 @@ namespace UnityEngine.UI
         public Font font;
         public int fontSize = 14;
         public float lineSpacing = 1f;
-        public TextAnchor alignment;
     }
 
     public class Image : Graphic
     {
-        public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class RawImage : Graphic
@@ -56,7 +49,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        public bool interactable = true;
         public Graphic targetGraphic;
         public Image image => targetGraphic as Image;
     }
@@ -117,7 +109,6 @@ namespace UnityEngine.UI
         public class DropdownEvent : UnityEvent<int> { }
         public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
-        public Text captionText;
         int current;
         public int value
         {
@@ -126,11 +117,9 @@ namespace UnityEngine.UI
             {
                 if (current == value) return;
                 current = value;
-                if (captionText != null && value < options.Count) captionText.text = options[value].text;
                 onValueChanged.Invoke(value);
             }
         }
         public void AddOptions(List<string> texts) { foreach (var t in texts) options.Add(new OptionData(t)); }
-        public void ClearOptions() { options.Clear(); }
     }
 }
