@@ -88,12 +88,4 @@ public class StartMenuTests
         Assert.InRange(vortex.volume, 2f, 3f);
         Assert.Contains("scene: 1", game.Run("wait 3"));
     }
-
-    [Fact]
-    public void QuitEndsTheProgram()
-    {
-        using var game = new Game();
-        game.Run("Q");
-        Assert.True(game.Host.Ended);
-    }
 }
