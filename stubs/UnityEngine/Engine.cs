@@ -170,16 +170,21 @@ namespace UnityEngine
             return m == null || m.ReturnType != typeof(void) ? null : (Action)Delegate.CreateDelegate(typeof(Action), b, m);
         }
 
+        /// <summary>A new behaviour: a script's messages bound, an engine behaviour counted as woken and started.</summary>
+        static void Prepare(Behaviour b)
+        {
+            b.enableSent = false;
+            b.awoken = b.started = !(b is MonoBehaviour);
+            if (!(b is MonoBehaviour)) return;
+            b.update = Bind(b, "Update");
+            b.fixedUpdate = Bind(b, "FixedUpdate");
+            b.lateUpdate = Bind(b, "LateUpdate");
+        }
+
         internal static void Added(Component c)
         {
             if (!(c is Behaviour b)) return;
-            if (c is MonoBehaviour)
-            {
-                b.update = Bind(b, "Update");
-                b.fixedUpdate = Bind(b, "FixedUpdate");
-                b.lateUpdate = Bind(b, "LateUpdate");
-            }
-            else b.awoken = b.started = true;
+            Prepare(b);
             behaviours.Add(b);
             if (!loading && c.gameObjectRef.InScene && c.gameObjectRef.activeInHierarchy) WakeOne(b);
         }
@@ -362,14 +367,7 @@ namespace UnityEngine
                     cc.gameObjectRef = gc;
                     if (cc is Behaviour b)
                     {
-                        b.awoken = b.started = b.enableSent = false;
-                        if (!(b is MonoBehaviour)) b.awoken = b.started = true;
-                        else
-                        {
-                            b.update = Bind(b, "Update");
-                            b.fixedUpdate = Bind(b, "FixedUpdate");
-                            b.lateUpdate = Bind(b, "LateUpdate");
-                        }
+                        Prepare(b);
                         newBehaviours.Add(b);
                     }
                 }
