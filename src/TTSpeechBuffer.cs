@@ -20,11 +20,12 @@ public class TTSpeechBuffer : MonoBehaviour
 	#region loadUp
 	void Start ()
 	{
-		buffIndex = 0;
+		buffIndex = 1; // the first 4 seconds stand for slot 0: reading moves on to slot 1 after them
 		timeBuff = 4f;
 		outBuff = 0;
 		timeBuffer = new float[speakData.BufferLength];
 		strBuffer = new string[speakData.BufferLength];
+		System.Array.Fill(strBuffer, string.Empty);
 		test = new int[speakData.BufferLength];
 		speakOld = "t2s";
 		speakData.textInput = speakOld;
@@ -57,6 +58,7 @@ public class TTSpeechBuffer : MonoBehaviour
 				if (buffIndex >= strBuffer.Length){buffIndex = 0;}
 			}
 		}
+		if (speakIn != string.Empty && speakIn != "t2s") {speakData.textInput = "t2s";} // a binned message frees the input
 
 		if (strBuffer[outBuff] != string.Empty && timeBuff <= 0f)
 		{

@@ -1,6 +1,7 @@
 // Flight, cameras, shield, speech and the way back to the menu (JOBS.md 9-11, 26, 27), through
 // the start.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using UnityEngine;
@@ -73,18 +74,30 @@ public class FlightTests
         Assert.False(shield.activeSelf);
     }
 
+    /// <summary>Runs frames for the seconds given, or until count sentences came, and returns each
+    /// sentence that the buffer handed on (TTSpeechV1 speaks textOutput when it changes).</summary>
+    static List<string> Spoken(Game game, TTSpeechData speech, float seconds, int count = int.MaxValue)
+    {
+        var spoken = new List<string>();
+        for (int frame = 0; frame < seconds * 60 && spoken.Count < count; frame++)
+        {
+            var before = speech.textOutput;
+            game.Run("wait 0.01");   // one frame
+            if (speech.textOutput != before) spoken.Add(speech.textOutput ?? "(null)");
+        }
+        game.Run("wait 0.01");   // TTSpeechV1 speaks it in the next frame
+        return spoken;
+    }
+
     [Fact]
-    public void ASentenceHandedToTheSpeechDataIsSpokenIntoSpeechWav()
+    public void SentencesHandedToTheSpeechDataAreSpokenOnceInTurnIntoSpeechWav()
     {
         using var game = new Game();
         game.Play();
-        game.Run("wait 5");
         var wav = Path.Combine(game.Work, "speech.wav");
-        File.Delete(wav);
         var speech = UnityEngine.Object.FindObjectOfType<TTSpeechBuffer>().speakData;
-        Assert.Equal("t2s", speech.textInput);   // the buffer is ready
-        speech.textInput = "Docking computers on.";
-        game.Run("wait 0.1");
+        game.Run("Return");   // early in the game, while the buffer's first four seconds run
+        Assert.Equal(new[] { "Engine on." }, Spoken(game, speech, 5, 1));
         // espeak runs on its own: no frames run while the file is awaited, so nothing else is spoken.
         var clock = Stopwatch.StartNew();
         byte[] bytes = new byte[0];
@@ -97,6 +110,20 @@ public class FlightTests
         Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(bytes, 0, 4));
         Assert.Equal(bytes.Length - 8, BitConverter.ToInt32(bytes, 4));
         Assert.True(bytes.Length > 20000, "speech.wav holds " + bytes.Length + " bytes");
+
+        game.Run("Return", "wait 3");   // engines off
+        speech.textInput = "Docking computers on.";
+        var spoken = Spoken(game, speech, 0.1f);
+        speech.textInput = "Docking computers on.";   // the same again is binned
+        spoken.AddRange(Spoken(game, speech, 0.1f));
+        Assert.Equal("t2s", speech.textInput);   // and the input is free for the next
+        speech.textInput = "Docking computers off.";
+        spoken.AddRange(Spoken(game, speech, 5));
+        int on = spoken.IndexOf("Docking computers on.");
+        Assert.True(on >= 0 && spoken.LastIndexOf("Docking computers on.") == on, string.Join(" | ", spoken));
+        Assert.True(spoken.IndexOf("Docking computers off.") > on, string.Join(" | ", spoken));
+        Assert.DoesNotContain("(null)", spoken);
+        Assert.DoesNotContain("", spoken);
     }
 
     [Fact]
