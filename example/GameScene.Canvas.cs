@@ -65,7 +65,7 @@ public static partial class GameScene
         var windowText = Kit.Text("ModalTextArea", wt);
         var windowFooter = Kit.Text("ModalFooterText", wt);
         var closeLog = LabelledButton("CloseLogButton", wt, "Close Log");
-        var closeMission = LabelledButton("CloseMissionButton", wt, "Close Mission");
+        var closeMission = Put(LabelledButton("CloseMissionButton", wt, "Close Mission"));
         var closeEquipment = LabelledButton("CloseEquipmentButton", wt, "Close Equipment");
         var closeMarket = LabelledButton("CloseMarketButton", wt, "Close Market");
 
@@ -75,6 +75,7 @@ public static partial class GameScene
         starFieldScript.stringMemory = memory;
         starFieldScript.stringFunction = strings;
         starFieldScript.mathFunctions = maths;
+        starFieldScript.dataSystem = Kit.Asset<gDataSystem>();
         var starButton = Kit.UI("StarButton", null);
         starButton.AddComponent<Button>().targetGraphic = starButton.AddComponent<Image>();
         Kit.Text("StarName", starButton.transform);
@@ -258,6 +259,9 @@ public static partial class GameScene
         var starMap = Get<MissionStarMap>("MissionStarMap");
         starMap.playerShip = ship;
         starMap.camManager = cameras;
+        var closeMission = Get<Button>("CloseMissionButton");
+        closeMission.onClick.AddListener(() => cameras.cShow("FollowCamera"));
+        closeMission.onClick.AddListener(() => cameras.cHide("MonitorsCamera"));
         var market = Get<MarketTradeAccess>("MarketTradeAccess");
         market.PlayerShip = ship;
         market.cameraManager = cameras;

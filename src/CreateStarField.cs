@@ -7,6 +7,7 @@ public class CreateStarField : MonoBehaviour {
 	public gStringMemory			stringMemory;
 	public gStringFunction			stringFunction;
 	public gMathFunctions			mathFunctions;
+	public gDataSystem				dataSystem;
 
 	public GameObject				starButton;	// prefab: Button with a child Text
 
@@ -49,6 +50,8 @@ public class CreateStarField : MonoBehaviour {
 		int myY = stringFunction.iStringValInt (current[3]);
 		int posX = stringFunction.iStringValInt (system[2]);
 		int posY = stringFunction.iStringValInt (system[3]);
+		dataSystem.ValueObject[1] = posX;	// the target's map x and y, saved by HyperSpaceJump after the jump
+		dataSystem.ValueObject[2] = posY;
 		float distV = mathFunctions.iVectorLength (new Vector3 (posX, posY) - new Vector3 (myX, myY)) * .33f;
 		stringMemory.iGlobalStringSet ("" + distV, 185);
 

@@ -60,9 +60,9 @@ public class RadarAndJumpTests
         game.Play();
         var label = GameObject.Find("RadarText(Clone)");
         var market = Game.Slot(211);
-        // ATUSMABI is 5.6 L.Y. away: 576 x 5.6 / 100 = 32.3 s of jump. V brings back the follow
-        // camera, which the star map switched off.
-        game.Run("Return", "click MissionButton", "click ATUSMABI", "click CloseMissionButton", "V");
+        // ATUSMABI is 5.6 L.Y. away: 576 x 5.6 / 100 = 32.3 s of jump. Closing the star map brings
+        // back the follow camera, which it switched off.
+        game.Run("Return", "click MissionButton", "click ATUSMABI", "click CloseMissionButton");
         Assert.Contains("[RadarPortalText] Hyperspace Portal", game.Run("LeftShift+H", "KeypadPlus"));
         Assert.False(label.activeSelf);
         GameObject.Find("G5PlayerShip").transform.position = GameObject.Find("RadarPortal(Clone)").transform.position;
@@ -76,7 +76,8 @@ public class RadarAndJumpTests
         Assert.Contains("sound: WarpEnd", game.Run("wait 2"));
         Assert.Equal("solaComplete", Game.Slot(50));
         Assert.All(planets, p => Assert.True(p.activeSelf));
-        Assert.StartsWith("ATUSMABI,", Game.Slot(182));
+        var there = Game.Slot(255 + 99).Split(',');
+        Assert.Equal("ATUSMABI," + there[2].Trim() + "," + there[3].Trim(), Game.Slot(182));   // its map x and y
         Assert.Equal("99", Game.Slot(183));
         Assert.Equal("1", Game.Slot(194));
         Assert.Equal(Game.Slot(182) + ",1", Game.Slot(179));
