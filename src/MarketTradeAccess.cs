@@ -471,7 +471,7 @@ public class MarketTradeAccess : MonoBehaviour{
 
 	private void saveCargo(){
 
-		planet = stringMemory.iGlobalStringGet (182);
+		planet = stringMemory.iGlobalStringGet (183);
 
 		float totCargo = 0;
 

@@ -43,7 +43,8 @@ public class WindowTests
         int price = int.Parse(Game.Slot(212).Split(',')[1]);
         Assert.Equal((10000 - price).ToString(), Game.Slot(190));
         Assert.Contains("Credit Balance: " + (10000 - price), shown);
-        game.Run("mouse 160 15 click");
+        game.Run("mouse 160 15 click", "wait 0.1");   // the header is drawn again in the next frame
+        Assert.Equal("ESLASOCE 7.51.188 -- COMMANDER Jamerson", Shown("ModalHeaderText"));
         Assert.StartsWith("Textiles," + price + ",", Game.Slot(212));
         Assert.EndsWith(",1," + price, Game.Slot(212));
     }
