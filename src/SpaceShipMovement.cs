@@ -89,6 +89,12 @@ public class SpaceShipMovement : MonoBehaviour
 		stringMemory.iGlobalStringSet(string.Empty,48);
 	}
 
+	void Start()
+	{
+		// The shield mesh, found by its tag in Awake here and in CollisionManager, starts as slot 7 has it; S then flips both.
+		shield.SetActive(stringMemory.iGlobalStringGet(7) == "Shield On");
+	}
+
 	void Update()
 	{
 		string safe = stringMemory.iGlobalStringGet(130);

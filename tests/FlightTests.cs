@@ -62,16 +62,16 @@ public class FlightTests
     {
         using var game = new Game();
         game.Play();
-        var shield = GameObject.FindWithTag("ShieldMesh");
+        Assert.DoesNotContain("  Shield ", game.Run("look"));   // off, as slot 7 is
         game.Run("S", "wait 0.5");   // S and Enter wait 0.6 s after each other
         Assert.Equal("Shield On", Game.Slot(7));
-        Assert.True(shield.activeSelf);
+        Assert.Contains("  Shield ", game.Run("look"));
         game.Run("Return");
         Assert.DoesNotContain("PlasmaExplosion", CombatTests.UnderFire(game, 6));
         Assert.Equal("Shield On", Game.Slot(7));
         game.Run("wait 0.5", "S");
         Assert.Equal("Shield Off", Game.Slot(7));
-        Assert.False(shield.activeSelf);
+        Assert.DoesNotContain("  Shield ", game.Run("look"));
     }
 
     /// <summary>Runs frames for the seconds given, or until count sentences came, and returns each
