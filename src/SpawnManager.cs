@@ -18,11 +18,12 @@ public class SpawnManager : MonoBehaviour
         {
             if(s.spawnName == spawnName){
                 gameObj = Instantiate(s.SpawnPrefab ,  posV , Quaternion.identity );
+                s.GameObj = gameObj;
                 if(s.Awake){
                     gameObj.SetActive(true);
-                     gameObj.transform.localScale = new Vector3(s.Scale, s.Scale, s.Scale);
                  
                 }
+                gameObj.transform.localScale = new Vector3(s.Scale, s.Scale, s.Scale);
                 // Set Timeout Value to -1 for infinite time
                 if (s.TimeOut !=-1){
                     Destroy(gameObj , s.TimeOut);
@@ -37,6 +38,7 @@ public class SpawnManager : MonoBehaviour
         {
             if(s.spawnName == spawnName){
                 gameObj = Instantiate(s.SpawnPrefab ,posV , Quaternion.LookRotation(rotation) );
+                s.GameObj = gameObj;
                 gameObj.transform.localScale = new Vector3(s.Scale, s.Scale, s.Scale);
                 // Set Timeout Value to -1 for infinite time
                 if(s.TimeOut !=-1){
@@ -59,6 +61,7 @@ public class SpawnManager : MonoBehaviour
                 Transform parentObj;
                 parentObj = parent.GetComponent<Transform>().transform;
                 gameObj = Instantiate(s.SpawnPrefab ,  parentObj.position, Quaternion.LookRotation(rotation) );
+                s.GameObj = gameObj;
                 
                 gameObj.transform.localScale = new Vector3(s.Scale, s.Scale, s.Scale);
                 // Set Timeout Value to -1 for infinite time
@@ -77,8 +80,9 @@ public class SpawnManager : MonoBehaviour
         foreach(Spawn s in spawns)
         {
             if(s.spawnName == spawnName){
-                Transform parent = s.ParentPrefab.GetComponent<Transform>();
+                Transform parent = s.ParentPrefab != null ? s.ParentPrefab.GetComponent<Transform>() : null;
                gameObj = Instantiate(s.SpawnPrefab);
+               s.GameObj = gameObj;
                gameObj.transform.SetParent(parent,false);
                gameObj.transform.localScale = new Vector3(s.Scale, s.Scale, s.Scale);
                 // Set Timeout Value to -1 for infinite time
@@ -93,8 +97,9 @@ public class SpawnManager : MonoBehaviour
         foreach(Spawn s in spawns){
             if(s.spawnName == spawnName){
                 for(int i=0; i < Count; i++){
-                    posV = RandPosition(posV , randMin, randMax);
-                    gameObj = Instantiate(s.SpawnPrefab , posV , Quaternion.identity );
+                    Vector3 pos = RandPosition(posV , randMin, randMax);
+                    gameObj = Instantiate(s.SpawnPrefab , pos , Quaternion.identity );
+                    s.GameObj = gameObj;
                     if (s.TimeOut !=-1){
                         Destroy(gameObj , s.TimeOut);
                     }
@@ -118,7 +123,7 @@ public class SpawnManager : MonoBehaviour
         {
             if(s.spawnName==spawnName)
             {
-                  Destroy(gameObj , timeOut);
+                  Destroy(s.GameObj , timeOut);
             }
         }
     }

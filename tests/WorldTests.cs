@@ -133,6 +133,24 @@ public class WorldTests
     }
 
     [Fact]
+    public void NearTheStationThePirateLeavesAndAMissileFiredBeforeFliesOn()
+    {
+        using var game = new Game();
+        game.Play();
+        var pirate = Find("PirateShipA(Clone)").transform;
+        pirate.position = new Vector3(0, 0, 3000);
+        game.Run("Return", "R", "Tab", "Space");
+        var missile = Find("HommingMissile(Clone)");
+        var station = Find("SpaceStation").transform;
+        Ship.position = station.position + new Vector3(0, 0, -5000);
+        game.Run("wait 0.1");
+        Ship.position = station.position + new Vector3(0, 0, -300);
+        game.Run("wait 2");
+        Assert.True(pirate == null);
+        Assert.True(missile);
+    }
+
+    [Fact]
     public void AttitudeIndicatorFollowsTheShipsHeight()
     {
         using var game = new Game();
