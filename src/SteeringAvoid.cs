@@ -19,7 +19,7 @@ public class SteeringAvoid : ScriptableObject {
     public float prevDist = 10000000;
 
     public Vector3 AvoidObjects(List<Game_Object> targets, Transform npcTrans) {       
-        GameObject avoidObj = targets[avoidIdx].GObject;
+        GameObject avoidObj = targets[avoidIdx % targets.Count].GObject;
         Vector3 desiredV = Vector3.zero;
         if (avoidObj.name == null) {
             return desiredV;
@@ -63,7 +63,7 @@ public class SteeringAvoid : ScriptableObject {
             idx++;
         }
         float distance = Vector3.Distance(targets[idx].GObject.transform.position, npcTrans.transform.position);
-        if (distance < prevDist) {
+        if (distance < prevDist || targets[idx].GObject.name == nearestName) {
             prevDist = distance;
             nearestObject = targets[idx].GObject.transform.position;
             nearestName = targets[idx].GObject.name;

@@ -15,7 +15,7 @@ public class SteeringVelocityMatch : ScriptableObject
     // velocity match 
     public Vector3 doVelocityMatch(Transform targetTrans, Transform npcTrans, Vector3 velocity)
     {
-        velocity = Vector3.Lerp(npcTrans.position, targetTrans.position, Time.deltaTime * smoothing);
+        velocity = Vector3.Lerp(npcTrans.position, targetTrans.position, Time.deltaTime * smoothing) - npcTrans.position;
 
         return velocity;
     }
@@ -35,7 +35,7 @@ public class SteeringVelocityMatch : ScriptableObject
 
         
 
-        Vector3 forwardVector = npcTrans.transform.right.normalized;
+        Vector3 forwardVector = npcTrans.transform.forward.normalized;
         Vector3 directionVector = target - npcTrans.transform.position;
 
         directionVector.Normalize();

@@ -92,6 +92,8 @@ public class SteeringAssetTests
         Assert.Equal(new Vector3(1 + 60 * Time.deltaTime, 0, 0), match.VelocityMatch(target, npc, Vector3.right));
         Assert.True(match.IsFacing(new Vector3(100, 0, 100), npc, 0.5f));
         Assert.False(match.IsFacing(new Vector3(-100, 0, -100), npc, 0.5f));
+        Assert.False(match.IsFacing(new Vector3(100, 0, 0), npc, 0.5f));
+        Assert.Equal(new Vector3(0, 0, 100 * (Time.deltaTime * 2)), match.doVelocityMatch(At(1000, 0, 100, "target"), At(1000, 0, 0), Vector3.zero));
     }
 
     [Fact]
@@ -114,6 +116,11 @@ public class SteeringAssetTests
         avoid.NearestObject(objects, npc);
         Assert.Equal(new Vector3(0, 0, 100), avoid.NearestObject(objects, npc));
         Assert.Equal("rock", avoid.nearestName);
+        objects[0].GObject.transform.position = new Vector3(0, 0, 8000);
+        avoid.NearestObject(objects, npc);
+        Assert.Equal(new Vector3(0, 0, 5000), avoid.NearestObject(objects, npc));
+        objects.RemoveAt(1);
+        Assert.Equal(Vector3.zero, avoid.AvoidObjects(objects, npc));
     }
 
     [Fact]
