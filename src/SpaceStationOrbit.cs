@@ -15,7 +15,7 @@ public class SpaceStationOrbit : MonoBehaviour
         Vector3 spaceScale = new Vector3(10, 10, 10);
         this.transform.localScale += spaceScale;
 
-        this.transform.rotation = new Quaternion(0, 0, 0, 0);
+        this.transform.rotation = Quaternion.identity;
         Vector3 rPos = new Vector3(0f, 0f, 80000f);
 
         transform.position = rPos;

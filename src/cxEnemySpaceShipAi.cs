@@ -175,7 +175,7 @@ class EnemySpaceShipAi : MonoBehaviour {
 				// movement test above, so the target is kept and nothing moves the ship that step.
 				if (distance > data.depthOfField) {	
 					
-					data.setSpeed = data.maxSpeed;
+					speed = data.maxSpeed;
 					hasTarget = false;												
 					swapTarget = playerTran;
 					data.state = "Patrol";			
@@ -183,8 +183,8 @@ class EnemySpaceShipAi : MonoBehaviour {
 			}
 		}
 
-		// Every path ends with setSpeed and currentSpeed equal to speed, so a patrolling ship
-		// keeps the last value from MatchEvadeSpeed.
+		// Every path ends with setSpeed and currentSpeed equal to speed, so a ship that drops its
+		// target patrols at maxSpeed.
 		data.setSpeed = speed;
 		data.currentSpeed = speed;
 
