@@ -49,24 +49,26 @@ public class FileFunctions : ScriptableObject {
         string logLine = string.Empty;
         int i = 180;
         StreamWriter fileHandle = iFileWriteOpen(fname); // opens file to write into
-        logLine = stringMemory.GlobalMemory[i];
-        var x = stringFunction.iStringValInt(logLine);
-        x = x + 1;
-        iFileStringWrite(fileHandle, "<G5 Galactic Highway Log File Version: " + x + ">", true);
-        iFileStringWrite(fileHandle, i + ":" + x, false); // write
-        i++; 
-        do {
+        using (fileHandle) {
             logLine = stringMemory.GlobalMemory[i];
-            line = line + logLine + "\n";
-            iFileStringWrite(fileHandle, i + ":" + logLine, false); // write
-            i++;
-            if ( i > 255) {
-                break; // Log file saving memory is 255
-            }
-        } while (logLine != null); // if line is not null (write log lines) 
-        iFileStringWrite(fileHandle, "<G5 Galactic Highyway Log File End>", true); // write
-        iFileCloseWrite(fileHandle); // close
-        return true;
+            var x = stringFunction.iStringValInt(logLine);
+            x = x + 1;
+            iFileStringWrite(fileHandle, "<G5 Galactic Highway Log File Version: " + x + ">", true);
+            iFileStringWrite(fileHandle, i + ":" + x, false); // write
+            i++; 
+            do {
+                logLine = stringMemory.GlobalMemory[i];
+                line = line + logLine + "\n";
+                iFileStringWrite(fileHandle, i + ":" + logLine, false); // write
+                i++;
+                if ( i > 255) {
+                    break; // Log file saving memory is 255
+                }
+            } while (logLine != null); // if line is not null (write log lines) 
+            iFileStringWrite(fileHandle, "<G5 Galactic Highyway Log File End>", true); // write
+            iFileCloseWrite(fileHandle); // close
+            return true;
+        }
     }
 
     //public member function to delete File
@@ -118,9 +120,9 @@ public class FileFunctions : ScriptableObject {
         handle.Close(); // close
     }
 
-    //  open file to write (append)
+    //  open file to write (replaces its content)
     public StreamWriter iFileWriteOpen(string fname) { 
-        StreamWriter Handle = new StreamWriter(fname, true);
+        StreamWriter Handle = new StreamWriter(fname, false);
         return Handle; // open
     }
 

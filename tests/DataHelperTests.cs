@@ -75,11 +75,12 @@ public class DataHelperTests : IDisposable
     }
 
     [Fact]
-    public void SavedLineKeepsBracesAsTyped()
+    public void SavingOverALogReplacesItAndKeepsBracesAsTyped()
     {
         memory.GlobalMemory[180] = "1";
         memory.GlobalMemory[181] = "{0} {Kestrel}";
         string log = PathOf("Kestrel-Log file.log");
+        File.WriteAllText(log, "<G5 Galactic Highway Log File Version: 1>\n180:1\n181:Jamerson\n");
         files.SaveLogFile(log);
         Assert.Equal("181:{0} {Kestrel}", File.ReadAllLines(log)[2]);
     }
