@@ -314,7 +314,7 @@ public void OptLogFileBrowser()
 public void OnButtonClicked(Button btnLevel)
 {
 	string tmp = btnLevel.GetComponentInChildren<UnityEngine.UI.Text>().text;
-	tmp = iStringReplace(tmp," ",string.Empty);
+	tmp = tmp.Trim();
 	OptOpenLogFile(tmp);
 	
 }
@@ -334,7 +334,7 @@ public void OptOpenLogFile(string fname)
 	string[] tmpTxt = new string[2];
 	if (tmpStr != string.Empty)
 	{
-		tmpTxt = stringSplit(tmpStr, "-");
+		tmpTxt[0] = iStringReplace(tmpStr, "-Log file.log", string.Empty);
 		PlayerPrefs.SetString("pName" , tmpTxt[0]);
 	}
 
@@ -444,7 +444,7 @@ public int iStringFind(string inStr, string strFind, bool lcase)
 	for (int i = 0; i < inStr.Length; i++)
 	{
 		int strPos = inStr.IndexOf(strFind, i);
-		if ( strPos >= 0) {return i;}
+		if ( strPos >= 0) {return strPos;}
 	} 
 	return retv;
 }

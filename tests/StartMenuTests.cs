@@ -58,13 +58,13 @@ public class StartMenuTests
     public void ClickingALogPicksTheCommanderWhoseLogTheGameLoads()
     {
         using var first = new Game();
-        var log = File.ReadAllText(Path.Combine(first.LogFolder, "JamersonLog file.log")).Replace("181:Jamerson", "181:Kestrel");
+        var log = File.ReadAllText(Path.Combine(first.LogFolder, "JamersonLog file.log")).Replace("181:Jamerson", "181:Ann Kestrel-Smith");
         first.Dispose();
-        using var game = new Game(folder => File.WriteAllText(Path.Combine(folder, "Kestrel-Log file.log"), log));
-        game.Run("O", "click Kestrel-Log file.log");
-        Assert.Equal("Kestrel", PlayerPrefs.GetString("pName"));
+        using var game = new Game(folder => File.WriteAllText(Path.Combine(folder, "Ann Kestrel-Smith-Log file.log"), log));
+        game.Run("O", "click Ann Kestrel-Smith-Log file.log");
+        Assert.Equal("Ann Kestrel-Smith", PlayerPrefs.GetString("pName"));
         game.Play();
-        Assert.Equal("Kestrel", Game.Slot(181));
+        Assert.Equal("Ann Kestrel-Smith", Game.Slot(181));
     }
 
     [Fact]
