@@ -222,7 +222,7 @@ public class EquipmentMarket : MonoBehaviour {
         float pTech = products[IDX].tech;
         if (pTech <= tch)
         {
-            if (products[IDX].price > 0)
+            if (products[IDX].price > 0 && credits >= products[IDX].price)
             {
                 if (products[IDX].buy >= 0)
                 {
@@ -321,8 +321,8 @@ public class EquipmentMarket : MonoBehaviour {
             "Escape Capsule",
             "Ranger Escape Capsule",
             "Fuel Tank 8Ly",
-            "Large Fuel Capacity 20Ly",
             "Large Cargo Bay",
+            "Large Fuel Capacity 20Ly",
             "Homing Missile",
             "Pulse Laser",
             "Beam Laser",
@@ -395,7 +395,7 @@ public class EquipmentMarket : MonoBehaviour {
         {
             string line = stringMemory.iGlobalStringGet((localMemory) + n);
             string[] buffer = stringFunction.iStringSplit(line, ",");
-            if (buffer.Length < 6)
+            if (buffer.Length == 5)
             {
                 string commodity;
                 string brand;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Linq;
 using UnityEngine.UI;
 
 public class Log_TextDisplay : MonoBehaviour {
@@ -148,7 +149,7 @@ public class Log_TextDisplay : MonoBehaviour {
             ePath = stringFunction.iStringReplace(ePath, @"\", @"/");
             string myPath = ePath + "/ZenveLio/G5 Galactic Highway/Resources/LogFile/";
             DirectoryInfo TextF = new DirectoryInfo(myPath);
-            FileInfo[] textFS = TextF.GetFiles("*.txt");
+            FileInfo[] textFS = TextF.Exists ? TextF.GetFiles("*.txt").Concat(TextF.GetFiles("*.log")).ToArray() : new FileInfo[0];
 
             int LFSlength = textFS.Length;
             fLength = LFSlength;
@@ -217,7 +218,7 @@ public class Log_TextDisplay : MonoBehaviour {
         else
         {
             Debug.Log("Error: File path does not exist " + myPath);
-            Directory.CreateDirectory(myPath);
+            Directory.CreateDirectory(Path.GetDirectoryName(myPath));
             Debug.Log("New File path created \n" + myPath);
         }
         DisplayFile(fileContents);

@@ -2,8 +2,8 @@
  * Derives a market of sixteen commodities from a pseudo-random fluctuation and the economy value
  * in slot 202. Market calls setMarket, which draws the fluctuation from myrand and passes both
  * values to genmarket. For each commodity, checkCargo first reads the previous line at slot 211
- * onward, so held cargo and the last purchase cost carry into the new line. When the log folder
- * exists, that line is written back to the same slot and to the commander's market trade file.
+ * onward, so held cargo and the last purchase cost carry into the new line. That line is written
+ * back to the same slot and, when the log folder exists, to the commander's market trade file.
  */
 using System.IO;
 using UnityEngine;
@@ -113,15 +113,15 @@ public class MarketGenerateEconomy : ScriptableObject
 		    string comodityname=name_of_Commodity[commodityCounter[j+5]];
 		    
 		    // Example for row 0 with economy 2 and fluct&6 = 4: units = -4, so stock is
-		    // (6+4+4)&255&63 = 14 and price is ((19+4-4)&255)*6 = 114. Negative sums wrap through
-		    // &255.
+		    // (6+4+4)&255&63 = 14 and price is ((19+4-4)&255)*6 = 114. A stock sum with bit 7 set
+		    // after &255, a negative byte, leaves no stock.
 		    units = ecomome * gradientPrice;//gradientPrice*e_factor
 		    
 		    int mrand=fluct & maskFluct;
 		    
 	   		numberOfCargo=baseSupply+mrand-units;
 	    	numberOfCargo &= 255;
-	    	if((numberOfCargo & 128) < 0) 
+	    	if((numberOfCargo & 128) != 0) 
 				numberOfCargo=0;
         	
         	int newinventory_count=numberOfCargo & 63;
@@ -151,6 +151,9 @@ public class MarketGenerateEconomy : ScriptableObject
 			{
         	
         	fileFunctions.iFileSaveText(filen,outPutDescription);
+	        }
+	        else
+				Debug.Log("Error: Folder does not exist. "+filen);
         
         	// Storing the line in slot 211+i is what lets checkCargo recover cargo and cost on the
         	// next run.
@@ -158,9 +161,6 @@ public class MarketGenerateEconomy : ScriptableObject
 			i++;
 			if(i>=products.Length)//no more that or it crashes
 				i=products.Length-1;
-	        }
-	        else
-				Debug.Log("Error: Folder does not exist. "+filen);
 		}
     }
     

@@ -484,12 +484,8 @@ public class MarketTradeAccess : MonoBehaviour{
 				if (fuelRes < maxFuel) {
 					
 					int newFuelcargo = shareFuel (fuelRes, products [k].cargo, maxFuel);
-					int cargoL = stringMemory.iGlobalStringGetInt (244);
-					int cMax = stringMemory.iGlobalStringGetInt (249); // max cargo load
-					int maxAmount = cMax - cargoL;
 
-					if (newFuelcargo <= maxAmount) // clear therefore cargo update
-						products [k].cargo = products [k].cargo + newFuelcargo; // Shared any returned Fuel				
+					products [k].cargo = newFuelcargo / 1000; // the hold keeps the fuel the tank could not take
 				}
 			}
 				
@@ -531,7 +527,7 @@ public class MarketTradeAccess : MonoBehaviour{
 			string pro = stringMemory.iGlobalStringGet (localMemory + v);
 			string[] results = stringFunction.iStringSplit (pro, ",");
 
-			if (results.Length < 6) {
+			if (results.Length == 5) {
 				
 				if (pro != string.Empty) {
 

@@ -55,10 +55,12 @@ public class MouseManager : ScriptableObject {
 		}
 
 		if (buttonArea.Contains (Input.mousePosition)) {
-			button.GetComponent<Image> ().color = new Color (baseColor.r, baseColor.g, baseColor.b, 0.5f);
+			if (button != null) {
+				button.GetComponent<Image> ().color = new Color (baseColor.r, baseColor.g, baseColor.b, 0.5f);
+			}
 			delay = 100;
 		} else {
-			if (delay < 0) {
+			if (delay < 0 && button != null) {
 				button.GetComponent<Image> ().color = new Color (baseColor.r, baseColor.g, baseColor.b, 1);
 			}
 		}

@@ -57,6 +57,7 @@ public class WindowTests
         Game.Memory.GlobalMemory[246] = "10";   // the tank holds 10 000; it has 5171
         game.Run("click MarketButton", "DownArrow", "DownArrow", "RightArrow", "mouse 160 15 click");
         Assert.Equal("6171", Game.Slot(186));
+        Assert.Equal("0", Game.Slot(213).Split(',')[3]);   // and it leaves the hold
     }
 
     [Fact]
@@ -65,11 +66,23 @@ public class WindowTests
         using var game = new Game();
         game.Play();
         Assert.Equal("Food,90,10,0,0", Game.Slot(211));   // the log had "Food, 102, 57, 0, 0"
+        Assert.Equal("Slaves,180,0,0,0", Game.Slot(214));   // 226 + 10 is 236, a negative byte: none in stock
         var table = File.ReadAllText(Path.Combine(game.LogFolder, "Market Trade-Jamerson .txt"));
         Assert.StartsWith("Galaxy Trade Net", table);
         foreach (var n in Enumerable.Range(211, 16))
             Assert.Contains(Game.Slot(n) + "\n", table);
         Assert.Contains("[LogFileButtonText] \tMarket Trade-Jamerson .txt", game.Run("click LogButton"));
+    }
+
+    [Fact]
+    public void MarketIsPricedIntoEachSlotWhenTheLogFolderIsGone()
+    {
+        using var game = new Game();
+        game.Play();
+        Directory.Delete(game.LogFolder, true);
+        Object.FindObjectOfType<MarketTradeAccess>().MarketEconomy.Market();   // as the end of a jump does
+        Assert.Equal("Food,96,11,0,0", Game.Slot(211));   // it was "Food,90,10,0,0"
+        Assert.Equal("Alien Items,276,0,0,0", Game.Slot(226));   // it was "Alien Items,258,0,0,0"
     }
 
     [Fact]
@@ -85,6 +98,27 @@ public class WindowTests
         Assert.Equal("Escape Capsule, Safe Engineering,1292,6,1", Game.Slot(229));
         Assert.Equal("8708", Game.Slot(190));
         Assert.Contains("Escape Capsule-- Safe Engineering--1292--6--1", File.ReadAllText(Path.Combine(game.Work, "assets", "resources", "EquipmentData.txt")));
+    }
+
+    [Fact]
+    public void EquipmentOpensWithAnEmptyProductSlot()
+    {
+        using var game = new Game();
+        game.Play();
+        Game.Memory.GlobalMemory[242] = "";
+        game.Run("click EquipmentButton");
+        Assert.StartsWith(" Military Lasers ", Shown("ModalTextArea").Split('\n')[15]);
+    }
+
+    [Fact]
+    public void EquipmentDearerThanTheCreditsIsNotSold()
+    {
+        using var game = new Game();
+        game.Play();
+        Game.Memory.GlobalMemory[190] = "1000";   // the Escape Capsule costs 1292
+        game.Run("click EquipmentButton", "RightArrow", "mouse 160 15 click");
+        Assert.Equal("1000", Game.Slot(190));
+        Assert.EndsWith(",0", Game.Slot(229));
     }
 
     [Fact]
@@ -107,12 +141,22 @@ public class WindowTests
         Assert.Contains("[ModalHeaderText] Commander Log Files", shown);
         Assert.Contains("Planet Name: ESLASOCE,51,188", shown);
         Assert.Contains("Credit Balance: 10000", shown);
+        Assert.Contains("[LogFileButtonText] \tJamersonLog file.log", shown);
         Assert.Contains("[NameInputText] Jamerson", shown);
         Assert.Contains("[LogFileText] first\n    second", game.Run("click Notes.txt").Replace("\r", ""));
         Assert.Contains("Auto Save Log Y/N: Y", game.Run("click AutoSaveToggle"));
         Assert.Equal("Y", Game.Slot(191));
         game.Run("type NameInput Kestrel", "click SaveLogButton");
         Assert.Contains("181:Kestrel", File.ReadAllText(Path.Combine(game.LogFolder, "Kestrel-Log file.log")));
+    }
+
+    [Fact]
+    public void LogWindowShowsTheCommanderWhenTheLogFolderIsGone()
+    {
+        using var game = new Game();
+        game.Play();
+        Directory.Delete(game.LogFolder, true);
+        Assert.Contains("Planet Name: ESLASOCE,51,188", game.Run("click LogButton"));
     }
 
     [Fact]
