@@ -48,27 +48,25 @@ public class FileFunctions : ScriptableObject {
         string line = string.Empty;
         string logLine = string.Empty;
         int i = 180;
-        StreamWriter fileHandle = iFileWriteOpen(fname); // opens file to write into
-        using (fileHandle) {
+        using StreamWriter fileHandle = iFileWriteOpen(fname); // opens file to write into
+        logLine = stringMemory.GlobalMemory[i];
+        var x = stringFunction.iStringValInt(logLine);
+        x = x + 1;
+        iFileStringWrite(fileHandle, "<G5 Galactic Highway Log File Version: " + x + ">", true);
+        iFileStringWrite(fileHandle, i + ":" + x, false); // write
+        i++; 
+        do {
             logLine = stringMemory.GlobalMemory[i];
-            var x = stringFunction.iStringValInt(logLine);
-            x = x + 1;
-            iFileStringWrite(fileHandle, "<G5 Galactic Highway Log File Version: " + x + ">", true);
-            iFileStringWrite(fileHandle, i + ":" + x, false); // write
-            i++; 
-            do {
-                logLine = stringMemory.GlobalMemory[i];
-                line = line + logLine + "\n";
-                iFileStringWrite(fileHandle, i + ":" + logLine, false); // write
-                i++;
-                if ( i > 255) {
-                    break; // Log file saving memory is 255
-                }
-            } while (logLine != null); // if line is not null (write log lines) 
-            iFileStringWrite(fileHandle, "<G5 Galactic Highyway Log File End>", true); // write
-            iFileCloseWrite(fileHandle); // close
-            return true;
-        }
+            line = line + logLine + "\n";
+            iFileStringWrite(fileHandle, i + ":" + logLine, false); // write
+            i++;
+            if ( i > 255) {
+                break; // Log file saving memory is 255
+            }
+        } while (logLine != null); // if line is not null (write log lines) 
+        iFileStringWrite(fileHandle, "<G5 Galactic Highyway Log File End>", true); // write
+        iFileCloseWrite(fileHandle); // close
+        return true;
     }
 
     //public member function to delete File
