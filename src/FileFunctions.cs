@@ -48,7 +48,7 @@ public class FileFunctions : ScriptableObject {
         string line = string.Empty;
         string logLine = string.Empty;
         int i = 180;
-        StreamWriter fileHandle = iFileWriteOpen(fname); // opens file to write into
+        using StreamWriter fileHandle = iFileWriteOpen(fname); // opens file to write into
         logLine = stringMemory.GlobalMemory[i];
         var x = stringFunction.iStringValInt(logLine);
         x = x + 1;
@@ -118,9 +118,9 @@ public class FileFunctions : ScriptableObject {
         handle.Close(); // close
     }
 
-    //  open file to write (append)
+    //  open file to write (replaces its content)
     public StreamWriter iFileWriteOpen(string fname) { 
-        StreamWriter Handle = new StreamWriter(fname, true);
+        StreamWriter Handle = new StreamWriter(fname, false);
         return Handle; // open
     }
 
