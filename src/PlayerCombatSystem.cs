@@ -231,8 +231,7 @@ public class PlayerCombatSystem : MonoBehaviour
 	{
 		Vector3 pointV = Vector3.zero;
 
-		pointV = laserBeamL.contactPoint ;
-		pointV = laserBeamR.contactPoint ;
+		pointV = laserBeam.contactPoint ;
 
 		float distance = Vector3.Distance(pointV, xyzCraftV);
 

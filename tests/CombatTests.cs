@@ -91,6 +91,19 @@ public class CombatTests
     }
 
     [Fact]
+    public void AHitOfOneLaserIsRangedByItsOwnContactPoint()
+    {
+        using var game = new Game();
+        game.Play();
+        game.Run("Return");
+        var pirate = GameObject.Find("PirateShipA(Clone)").transform;   // radius 5; the lasers cast ahead from x -3 and 3
+        pirate.position = new Vector3(7, 0, 5004);   // only the right beam hits, 5001 from the ship: out of range, and its contact point stays there
+        Assert.DoesNotContain("sound: Bomb25", game.Run("Space"));
+        pirate.position = new Vector3(-7, 0, 1500);   // only the left beam hits, well in range
+        Assert.Contains("sound: Bomb25", game.Run("Space"));
+    }
+
+    [Fact]
     public void RCyclesTheWeaponsAndAMissileFliesAtTheLockedPirateAndExplodes()
     {
         using var game = new Game();
