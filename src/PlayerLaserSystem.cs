@@ -44,7 +44,7 @@ public class PlayerLaserSystem : MonoBehaviour
 	{
 		if (canFire)
 		{
-			Vector3 temp = (laserRectalT.position - this.transform.position) * maxDistance;
+			Vector3 temp = this.transform.position + (laserRectalT.position - this.transform.position).normalized * maxDistance;
 
 			linerend.SetPosition(0, this.transform.position);
 			linerend.SetPosition(1, temp);
@@ -53,9 +53,13 @@ public class PlayerLaserSystem : MonoBehaviour
 			laserLight.enabled = true;
 
 			canFire = false;
+			StartCoroutine(shotEffect());
 		}
+	}
 
-		StartCoroutine(shotEffect());
+	void OnDisable()
+	{
+		turnOffLaser();
 	}
 
 	void turnOffLaser()
@@ -69,7 +73,7 @@ public class PlayerLaserSystem : MonoBehaviour
 	{
 		if (canFire)
 		{
-			Vector3 temp = (targetPosition - this.transform.position) * maxDistance;
+			Vector3 temp = targetPosition;
 			linerend.SetPosition(0, this.transform.position);
 			linerend.SetPosition(1, temp);
 
@@ -77,9 +81,8 @@ public class PlayerLaserSystem : MonoBehaviour
 			laserLight.enabled = true;
 
 			canFire = false;
+			StartCoroutine(shotEffect());
 		}
-
-		StartCoroutine(shotEffect());
 	}
 
 	IEnumerator shotEffect()
@@ -101,7 +104,7 @@ public class PlayerLaserSystem : MonoBehaviour
 		{
 			contactNormal = hit.normal;
 			contactPoint = hit.point;
-			FireLaser(contactNormal);
+			FireLaser(contactPoint);
 			return true;
 		}
 
