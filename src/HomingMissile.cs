@@ -62,7 +62,6 @@ public class HomingMissile : MonoBehaviour
         {
             swapTarget = targetLocked.enemyTran;
             SeekTarget();
-            StartCoroutine(TimeOut());
             data.state = "seek";
 
             if (prevString != "missile")
@@ -79,7 +78,7 @@ public class HomingMissile : MonoBehaviour
 
         // Steering
         speed = MatchEvadeSpeed(this.swapTarget.position);
-        data.setSpeed = data.maxSpeed;
+        data.setSpeed = speed;
 
         GetTransform();
     }
@@ -96,6 +95,7 @@ public class HomingMissile : MonoBehaviour
         if (distance < data.depthOfField)
         {
             hasTarget = true;
+            StartCoroutine(TimeOut());
         }
         swapTarget = targetLocked.enemyTran;
     }
@@ -115,6 +115,7 @@ public class HomingMissile : MonoBehaviour
         sound.aVolumeSet("Bomb25", weaponSV[1]);
         gMemory.iGlobalStringSet("PirateShipA", 176);
         gMemory.iGlobalStringSet(string.Empty, 165);
+        Destroy(gameObject);
     }
 
     private void GetTransform()

@@ -123,6 +123,7 @@ public class CombatTests
         said += game.Run("wait 1");
         Assert.Contains("sound: Bomb25", said);
         Assert.Equal("PirateShipA", Game.Slot(176));
+        Assert.Null(GameObject.Find("HommingMissile(Clone)"));   // spent on its hit
         game.Run("wait 5", "R");
         Assert.Equal("Starboard Missile", Game.Slot(178));
         game.Run("wait 0.5", "R");   // R waits a second after each change
