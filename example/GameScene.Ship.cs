@@ -88,7 +88,7 @@ public static partial class GameScene
 
         var movement = ship.AddComponent<SpaceShipMovement>();
         movement.Set("thruster", thrusters);
-        movement.Set("turnSpeed", 60f);   // Turn rotates by turnSpeed squared times deltaTime squared: 60 degrees a second
+        movement.Set("turnSpeed", 60f);   // Turn rotates by turnSpeed times deltaTime: 60 degrees a second
         movement.stringMemory = memory;
         movement.mathFunctions = Kit.Asset<gMathFunctions>();
         movement.dataSystem = data;

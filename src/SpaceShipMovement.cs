@@ -220,7 +220,7 @@ public class SpaceShipMovement : MonoBehaviour
 
 		if (pitch != 0)
 		{
-			spaceCraftT.transform.Rotate(new Vector3(pitch,0,0) * turnSpeed * Time.deltaTime);
+			spaceCraftT.transform.Rotate(new Vector3(pitch,0,0));
 
 			if (pitch < 0)
 			{	
@@ -260,7 +260,7 @@ public class SpaceShipMovement : MonoBehaviour
 
 		if (yaw !=0)
 		{
-			spaceCraftT.transform.Rotate(new Vector3(0,yaw,0) * turnSpeed * Time.deltaTime);
+			spaceCraftT.transform.Rotate(new Vector3(0,yaw,0));
 			if (yaw < 0)
 			{
 				if (yRocketOff == true)
@@ -486,7 +486,7 @@ public class SpaceShipMovement : MonoBehaviour
 	float Speed(Transform objTrans)
 	{
 		float speed = 0;
-		speed = (Vector3.Distance(objTrans.position, lastPos) * Time.time);
+		speed = (Vector3.Distance(objTrans.position, lastPos) / Time.deltaTime);
 
 		lastPos = objTrans.position;
 
