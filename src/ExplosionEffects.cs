@@ -117,6 +117,7 @@ public class ExplosionEffects : MonoBehaviour
                 {
                     GameObject imp = Instantiate(exp.ImpactPrefab, pos, Quaternion.LookRotation(normal));
                     scaleExplosion(imp);
+                    Destroy(imp, 6f);
                 }
 
                 scaleExplosion(expl);
