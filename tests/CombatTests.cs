@@ -91,6 +91,19 @@ public class CombatTests
     }
 
     [Fact]
+    public void AHitOfOneLaserIsRangedByItsOwnContactPoint()
+    {
+        using var game = new Game();
+        game.Play();
+        game.Run("Return");
+        var pirate = GameObject.Find("PirateShipA(Clone)").transform;   // radius 5; the lasers cast ahead from x -3 and 3
+        pirate.position = new Vector3(7, 0, 5004);   // only the right beam hits, 5001 from the ship: out of range, and its contact point stays there
+        Assert.DoesNotContain("sound: Bomb25", game.Run("Space"));
+        pirate.position = new Vector3(-7, 0, 1500);   // only the left beam hits, well in range
+        Assert.Contains("sound: Bomb25", game.Run("Space"));
+    }
+
+    [Fact]
     public void RCyclesTheWeaponsAndAMissileFliesAtTheLockedPirateAndExplodes()
     {
         using var game = new Game();
@@ -110,6 +123,7 @@ public class CombatTests
         said += game.Run("wait 1");
         Assert.Contains("sound: Bomb25", said);
         Assert.Equal("PirateShipA", Game.Slot(176));
+        Assert.Null(GameObject.Find("HommingMissile(Clone)"));   // spent on its hit
         game.Run("wait 5", "R");
         Assert.Equal("Starboard Missile", Game.Slot(178));
         game.Run("wait 0.5", "R");   // R waits a second after each change
