@@ -138,7 +138,7 @@ public class WorldTests
         using var game = new Game();
         game.Play();
         var pirate = Find("PirateShipA(Clone)").transform;
-        pirate.position = new Vector3(0, 0, 3000);
+        pirate.position = new Vector3(0, 0, 8000);   // the missile needs 4 s to reach it
         game.Run("Return", "R", "Tab", "Space");
         var missile = Find("HommingMissile(Clone)");
         var station = Find("SpaceStation").transform;
