@@ -105,21 +105,21 @@ public class StationCollisionManager : MonoBehaviour {
 
         int landingBay = Random.Range(0, 10);
 
-        string strTest = "<Incomming Messages - Commander Report>";
-        strTest += "This is";
+        string strTest = "<Incomming Messages - Commander Report> ";
+        strTest += "This is ";
         strTest += "the Orbiting Space Station for ";
-        strTest += "the planet " + name[0] + ". Your";
-        strTest += "current vector has";
-        strTest += "voilated our authorised space";
-        strTest += "and you must stop";
-        strTest += "now to negotiate your position.";
-        strTest += "If you wish to come";
-        strTest += "aboard you must remove";
-        strTest += "your Shield. Proceed to";
+        strTest += "the planet " + name[0] + ". Your ";
+        strTest += "current vector has ";
+        strTest += "voilated our authorised space ";
+        strTest += "and you must stop ";
+        strTest += "now to negotiate your position. ";
+        strTest += "If you wish to come ";
+        strTest += "aboard you must remove ";
+        strTest += "your Shield. Proceed to ";
         strTest += "Landing Bay " + landingBay + " or, ";
-        strTest += "You must leave now";
-        strTest += "or we will begin to deploy";
-        strTest += "our weapons. Have a Nice Stay.";
+        strTest += "You must leave now ";
+        strTest += "or we will begin to deploy ";
+        strTest += "our weapons. Have a Nice Stay. ";
         strTest += "</ End Message >";
 
         return strTest;

@@ -97,7 +97,7 @@ public class WorldTests
 
         Ship.position = station.transform.position + new Vector3(0, 0, -5000);
         game.Run("wait 1");
-        Assert.Contains("Orbiting Space Station for the planet ESLASOCE", buffer.speakData.textInput);
+        Assert.Matches(@"Report> This is the Orbiting Space Station for the planet ESLASOCE\. Your current vector has voilated our authorised space and you must stop now to negotiate your position\. If you wish to come aboard you must remove your Shield\. Proceed to Landing Bay \d or, You must leave now or we will begin to deploy our weapons\. Have a Nice Stay\. </", buffer.speakData.textInput);
         Assert.False(station.GetComponent<SpaceStationOrbit>().enabled);
         Assert.False(UnityEngine.Object.FindObjectOfType<FloatingOrigin>().enabled);
         Assert.Null(Find("Star"));
