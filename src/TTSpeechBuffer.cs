@@ -92,11 +92,11 @@ public class TTSpeechBuffer : MonoBehaviour
 	public int iStringFind(string inStr, string strFind, bool lcase)
 	{
 		int retv = -1;
-		if (!lcase) {inStr = iStringToLower(inStr);}
+		if (!lcase) {inStr = iStringToLower(inStr); strFind = iStringToLower(strFind);}
 		for (int i = 0; i < inStr.Length; ++i)
 		{
 			int strPos = inStr.IndexOf(strFind, i);
-			if ( strPos >= 0) {return i;}
+			return strPos;
 		}
 		return retv;
 	}
@@ -115,7 +115,6 @@ public class TTSpeechBuffer : MonoBehaviour
 			{
 				if (strBuffer[buffIndex] == txtIn) 
 				{
-					strBuffer[outBuff] = string.Empty;
 					retVal = false;
 					return retVal;
 				}

@@ -54,10 +54,10 @@ public class TTSpeechV1 : MonoBehaviour
 		}
 		if (Gender == "Female")
 		{
-			string[] fTones = new string[]{"+f1", "+f2", "+f3", "+f4", "+croak", "+wisper"};
-			for(int i = 1; i < fTones.Length; i++)
+			string[] fTones = new string[]{"+f1", "+f2", "+f3", "+f4", "+croak", "+whisper"};
+			for(int i = 1; i <= fTones.Length; i++)
 			{
-				if ("Female" + i == toneV1) {toneV1 = fTones[i-1]; break;}
+				if ((TTSpeechData.tone.Female1 + i - 1).ToString() == toneV1) {toneV1 = fTones[i-1]; break;}
 			}
 			pitch = "-p " + speak.Pitch;
 			speed = "-s " + speak.Speed;
@@ -74,6 +74,7 @@ public class TTSpeechV1 : MonoBehaviour
 			Arguments = Arguments + " --path=" + dquote + exePath + dquote + " "
 		});
 		if (speak.wait && p != null){p.WaitForExit();}
+		if (p != null){p.Dispose();}
 		speakSentence = string.Empty;
 	}
 	private bool clearToSpeak()

@@ -127,6 +127,22 @@ public class FlightTests
     }
 
     [Fact]
+    public void AFemaleVoiceWithTheWhisperToneSpeaks()
+    {
+        using var game = new Game();
+        game.Play();
+        var wav = Path.Combine(game.Work, "speech.wav");
+        var speech = UnityEngine.Object.FindObjectOfType<TTSpeechBuffer>().speakData;
+        speech.Gender = TTSpeechData.gender.Female;
+        speech.Tone = TTSpeechData.tone.Wisper;
+        speech.wait = true;   // the frame waits for espeak, so speech.wav is there after it
+        File.Delete(wav);
+        speech.textInput = "Docking computers on.";
+        Assert.Equal(new[] { "Docking computers on." }, Spoken(game, speech, 5, 1));
+        Assert.True(File.Exists(wav));
+    }
+
+    [Fact]
     public void F1KeepsTheCommandersNameAndLoadsTheMenu()
     {
         using var game = new Game();
