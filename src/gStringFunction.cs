@@ -17,7 +17,7 @@ public class gStringFunction : ScriptableObject
         // try to parse from string to integer
         if (inStr != string.Empty)
         {
-            int.TryParse(inStr, out result);
+            if (!int.TryParse(inStr, out result)) result = -1;
         }
 
         return result;
@@ -50,7 +50,7 @@ public class gStringFunction : ScriptableObject
     {
         string result = "...";
 
-        if (param.Length > length)
+        if (param.Length >= length)
         {
             if (length < 0)
             {
@@ -88,6 +88,7 @@ public class gStringFunction : ScriptableObject
                 if (!lcase)
                 {
                     inStr = iStringToLower(inStr);
+                    strFind = iStringToLower(strFind);
                 }
 
                 // run through the string until we find or the end of the string
@@ -155,9 +156,11 @@ public class gStringFunction : ScriptableObject
     public string iStringToCapitlize(string str)
     {
         string result = string.Empty;
+        if (str == string.Empty)
+            return str;
 
         // grab first letter and store in var
-        result = iStringLeft(str, 1);
+        result = iStringLeft(str, 1).ToUpper();
 
         // grab string from arrary
         string sorted = string.Empty;

@@ -72,7 +72,7 @@ public class gStringMemory : ScriptableObject
         int result = -1;
 
         // confirm address is correct
-        if (memory > 0 && memory < 512)
+        if (memory > -1 && memory < 512)
         {
 
             getStrValue = GlobalMemory[memory];

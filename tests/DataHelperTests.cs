@@ -126,6 +126,8 @@ public class DataHelperTests : IDisposable
         Assert.Equal(-2, memory.iGlobalStringGetInt(120));
         Assert.Equal(-1, memory.iGlobalStringGetInt(176));
         Assert.Equal(-1, memory.iGlobalStringGetInt(512));
+        memory.iGlobalStringSet("7", 0);
+        Assert.Equal(7, memory.iGlobalStringGetInt(0));
         Assert.Equal(2.5f, memory.iGlobalStringGetFloat(185));
         Assert.Equal(0f, memory.iGlobalStringGetFloat(-1));
     }
@@ -156,8 +158,11 @@ public class DataHelperTests : IDisposable
     public void CutCapitalizeAndPadAsTheGalaxyAndMarketUseThem()
     {
         Assert.Equal("ESLASOC", text.iStringLeft("ESLASOCE", 7));
+        Assert.Equal("ESLASOCE", text.iStringLeft("ESLASOCE", 8));
         Assert.Equal("S", text.iStringMid("ESLASOCE", 1, 1));
         Assert.Equal("Eslasoce", text.iStringToCapitlize("ESLASOCE"));
+        Assert.Equal("Lave", text.iStringToCapitlize("lave"));
+        Assert.Equal(string.Empty, text.iStringToCapitlize(string.Empty));
         Assert.Equal("    ", text.iStringReturnSpaces("12", " ", 6));
         Assert.Equal(string.Empty, text.iStringReturnSpaces("1234567", " ", 6));
     }
