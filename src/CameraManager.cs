@@ -209,7 +209,7 @@ public class CameraManager : MonoBehaviour {
                 continue;
             }
 
-            if (cam.name == name && cam.enabled)
+            if (cam.name == name)
             {
 
                 cam.enabled = enable;
@@ -257,8 +257,12 @@ public class CameraManager : MonoBehaviour {
     //return current enabled camera in array
     public Camera currentCamera() {
 
-        // Also refreshes the shared static camIndex as a side effect.
-        camIndex = cIsEnabled();
+        // Also refreshes the shared static camIndex as a side effect, as Start does: a null slot
+        // (-1) keeps the earlier value.
+        int idx = cIsEnabled();
+
+        if (idx > -1)
+            camIndex = idx;
 
         return cameras[camIndex];
 

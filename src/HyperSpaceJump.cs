@@ -280,6 +280,7 @@ public class HyperSpaceJump : MonoBehaviour {
 		    stringMemory.iGlobalStringSet("" + myColonyData, 194);
 		    // Set Position in Hyperspace
 		    stringMemory.iGlobalStringSet("" + curPlanet + "," + x + "," + z + "," + myColonyData, 179);
+        }
 		    if (CameraManager.camIndex == 0)
 		    {
 			    videoManager.vStop("HyperJumpFollow");
@@ -294,7 +295,6 @@ public class HyperSpaceJump : MonoBehaviour {
 		    initalize = false;
             enableCamera = true;
             de = false;
-        }
     }
 
     void saveGMemory()

@@ -145,7 +145,7 @@ public class TargetLockOnSystem : MonoBehaviour {
         if (enemyObjects[idx].GObject == null)
             return false;
         Vector3 screenPos = swapCamera.WorldToViewportPoint(enemyObjects[idx].GObject.transform.position);
-        bool isVisible = (screenPos.x > 0 && screenPos.z > 0);
+        bool isVisible = (screenPos.x > 0 && screenPos.x < 1 && screenPos.y > 0 && screenPos.y < 1 && screenPos.z > 0);
         return isVisible;
     }
 
@@ -156,11 +156,11 @@ public class TargetLockOnSystem : MonoBehaviour {
         iGameObject.SetActive(true);
     }
 
-    public static List<Enemy_Object> GetEnemyObject(int idx) {
+    public static Enemy_Object GetEnemyObject(int idx) {
         if (enemyObjects.Count <= idx) {
             return null;
         }
-        return enemyObjects;
+        return enemyObjects[idx];
 
     }
 

@@ -71,12 +71,14 @@ public class VideoManager: MonoBehaviour {
             foreach(Video v in videos)
             {
                 GameObject camera = 
-               getCamera();
+               GameObject.Find(v.camera);
                 if(camera == null){
                     Debug.LogWarning("Error: No Camera Decteted "+ v.camera );
                     return;
                 }
+                if(v.source == null){
                 v.source = camera.AddComponent<VideoPlayer>();
+                }
                 v.source.playOnAwake = v.PlayOnAwake;
                 v.source.frame = v.StartAtFrame;
                 v.source.isLooping = v.loop;

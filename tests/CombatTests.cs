@@ -65,6 +65,17 @@ public class CombatTests
     }
 
     [Fact]
+    public void TabDoesNotLockOnAPirateAheadButBeyondTheRightEdge()
+    {
+        using var game = new Game();
+        game.Play();
+        game.Run("Return");
+        GameObject.Find("PirateShipA(Clone)").transform.position = new Vector3(3000, 0, 1000);
+        game.Run("Tab");
+        Assert.Null(GameObject.Find("G5PlayerShip").GetComponent<TargetLockOnSystem>().enemyTran);
+    }
+
+    [Fact]
     public void FourLaserHitsDestroyTheLockedPirate()
     {
         using var game = new Game();

@@ -83,5 +83,25 @@ public class RadarAndJumpTests
         Assert.Equal(Game.Slot(182) + ",1", Game.Slot(179));
         Assert.NotEqual(market, Game.Slot(211));
         Assert.True(label.activeSelf);
+        Assert.Equal("HyperJumpFixed", GameObject.Find("FixedCamera").GetComponent<UnityEngine.Video.VideoPlayer>().clip.name);   // each video on its own camera
+        var videos = UnityEngine.Object.FindObjectOfType<VideoManager>();
+        videos.vPlay("HyperJumpFollow");
+        videos.vPlay("HyperJumpFollow");
+        videos.vStop("HyperJumpFollow");
+        Assert.DoesNotContain(GameObject.Find("FollowCamera").GetComponents<UnityEngine.Video.VideoPlayer>(), v => v.isPlaying);
+    }
+
+    [Fact]
+    public void AJumpWithTheTankAtTwoEndsAtOnceAndGivesTheCameraBack()
+    {
+        using var game = new Game();
+        game.Play();
+        game.Run("Return", "click MissionButton", "click ATUSMABI", "click CloseMissionButton", "LeftShift+H", "KeypadPlus");
+        Game.Memory.GlobalMemory[186] = "2";
+        GameObject.Find("G5PlayerShip").transform.position = GameObject.Find("RadarPortal(Clone)").transform.position;
+        var jump = game.Run("wait 2");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(jump, "sound: WarpEnd"));
+        Assert.Equal("noPortal", Game.Slot(49));
+        Assert.StartsWith("camera: FollowCamera", game.Run("look"));
     }
 }
