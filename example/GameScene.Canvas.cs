@@ -21,6 +21,7 @@ public static partial class GameScene
         canvasMode.m_Canvas = canvas;
         Put(canvasObject);
         var ct = canvasObject.transform;
+        ((RectTransform)ct).sizeDelta = new Vector2(Screen.width, Screen.height);   // as a screen-space canvas spans the screen
 
         // The top line: the target lock's messages.
         Put(Kit.Text("HeaderText", ct));

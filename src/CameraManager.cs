@@ -20,7 +20,7 @@ public class CameraManager : MonoBehaviour {
     public static int camIndex;
 
     [HideInInspector]
-    public CameraManager instance;
+    public static CameraManager instance;
 
     //Create a singleton 
     private void Awake() {
@@ -31,7 +31,9 @@ public class CameraManager : MonoBehaviour {
         else
         {
 
-            //destroy this and return from the script
+            //the kept one takes over this scene's cameras, then destroy this and return from the script
+            instance.cameras = cameras;
+            instance.rectalPos = rectalPos;
             Destroy(gameObject);
             return;
 
@@ -257,8 +259,8 @@ public class CameraManager : MonoBehaviour {
     //return current enabled camera in array
     public Camera currentCamera() {
 
-        // Also refreshes the shared static camIndex as a side effect, as Start does: a null slot
-        // (-1) keeps the earlier value.
+        // Also refreshes the shared static camIndex as a side effect; as in Start, it keeps its
+        // earlier value when cIsEnabled returns -1.
         int idx = cIsEnabled();
 
         if (idx > -1)

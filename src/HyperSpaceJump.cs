@@ -280,7 +280,6 @@ public class HyperSpaceJump : MonoBehaviour {
 		    stringMemory.iGlobalStringSet("" + myColonyData, 194);
 		    // Set Position in Hyperspace
 		    stringMemory.iGlobalStringSet("" + curPlanet + "," + x + "," + z + "," + myColonyData, 179);
-        }
 		    if (CameraManager.camIndex == 0)
 		    {
 			    videoManager.vStop("HyperJumpFollow");
@@ -289,12 +288,13 @@ public class HyperSpaceJump : MonoBehaviour {
 		    {
 			    videoManager.vStop("HyperJumpFixed");
 		    }
-		    dataSystem.ValueObject[0] = 1;
-		    stringMemory.iGlobalStringSet("noPortal", 49);
-		    stringMemory.iGlobalStringSet("", 48);
-		    initalize = false;
-            enableCamera = true;
-            de = false;
+        }
+		dataSystem.ValueObject[0] = 1;
+		stringMemory.iGlobalStringSet("noPortal", 49);
+		stringMemory.iGlobalStringSet("", 48);
+		initalize = false;
+        enableCamera = true;
+        de = false;
     }
 
     void saveGMemory()

@@ -30,8 +30,8 @@ public class RectalPosition : MonoBehaviour {
         // target is replaced with this object's own transform, so any inspector value is ignored.
         target = transform;
 
-        //Find component to display
-        CanvasRect = GetComponent<RectTransform>();
+        //Find the canvas the marker is placed in, whose size scales the viewport values
+        CanvasRect = recImage.transform.parent.GetComponent<RectTransform>();
 
 	}
 	
@@ -49,9 +49,9 @@ public class RectalPosition : MonoBehaviour {
 
         // Viewport coordinates run from 0 to 1 across the view, and the Vector2 drops the depth.
         Vector2 screenPos = swapCam.WorldToViewportPoint(target.position);
-        // Adds 187.33 to y: a viewport point of (0.5, 0.5) becomes the local position (0.5,
-        // 187.83).
-        Vector3 newPos = new Vector2(screenPos.x, screenPos.y + 187.33f);
+        // Scaled across the canvas from its pivot, then 187.33 added to y: with the pivot in the middle
+        // a viewport point of (0.5, 0.5) becomes the local position (0, 187.33).
+        Vector3 newPos = new Vector2(CanvasRect.rect.x + screenPos.x * CanvasRect.rect.width, CanvasRect.rect.y + screenPos.y * CanvasRect.rect.height + 187.33f);
 
         recImage.transform.localPosition = newPos;
 

@@ -152,5 +152,8 @@ public class FlightTests
         Assert.Contains("scene: 0", back);
         Assert.Contains("] Play", back);
         Assert.Equal("Jamerson", PlayerPrefs.GetString("pName"));
+        game.Play();   // the camera manager kept from the first game takes over the new cameras
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<CameraManager>());
+        Assert.StartsWith("camera: FixedCamera", game.Run("V", "V", "V", "V", "look"));
     }
 }

@@ -174,8 +174,8 @@ public class WorldTests
         Assert.Equal("FixedCamera", shown.name);
         var aim = shown.WorldToViewportPoint(Find("RedLaserRectal").transform.position);
         var reticle = Find("RedRectal").transform.localPosition;
-        Assert.Equal(aim.x, reticle.x, 3);
-        Assert.Equal(aim.y + 187.33f, reticle.y, 3);
+        Assert.Equal((aim.x - 0.5f) * Screen.width, reticle.x, 2);   // across the screen-wide canvas
+        Assert.Equal((aim.y - 0.5f) * Screen.height + 187.33f, reticle.y, 2);
     }
 
     [Fact]

@@ -48,6 +48,9 @@ namespace UnityEngine
         /// <summary>Forgets every object, scene and key, for a new run.</summary>
         public static void Reset()
         {
+            // the last run's objects are gone, as when Unity stops playing: a script's static
+            // reference to one of them reads as null
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects = new List<GameObject>();
             behaviours = new List<Behaviour>();
             coroutines = new List<Coroutine>();
