@@ -57,9 +57,9 @@ public class VideoManager: MonoBehaviour {
      
    }
 
-   private GameObject getCamera(){
-       foreach(Camera camera in Camera.allCameras){
-           if(camera.enabled){
+   private GameObject getCamera(string name){
+       foreach(Camera camera in FindObjectsOfType<Camera>()){
+           if(camera.name == name){
                 string cameraName = camera.name;
                GameObject cameraObj = GameObject.Find(cameraName);
                return cameraObj;
@@ -71,7 +71,7 @@ public class VideoManager: MonoBehaviour {
             foreach(Video v in videos)
             {
                 GameObject camera = 
-               GameObject.Find(v.camera);
+               getCamera(v.camera);
                 if(camera == null){
                     Debug.LogWarning("Error: No Camera Decteted "+ v.camera );
                     return;
