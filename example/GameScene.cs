@@ -1,4 +1,4 @@
-// Scene 1, the game, as the editor would hold it (../shared/SCENES.md). Each part builds its
+// Scene 1, the game, as the editor would hold it. Each part builds its
 // objects, then links what it needs from the others, by name.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Scene 0, the start menu, as the editor would hold it (../shared/SCENES.md).
+// Scene 0, the start menu, as the editor would hold it.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-// Pirates, target lock and weapons (JOBS.md 12-14), through the start. The tests put the pirate
+// Pirates, target lock and weapons, through the start. The tests put the pirate
 // ahead of the ship, facing it, as a shortcut for its approach.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Data helpers (JOBS.md 31): string functions, string memory, math functions and file functions,
+// Data helpers: string functions, string memory, math functions and file functions,
 // called as the game's scripts call them.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Flight, cameras, shield, speech and the way back to the menu (JOBS.md 9-11, 26, 27), through
+// Flight, cameras, shield, speech and the way back to the menu, through
 // the start.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Radar, mission star map and hyperspace jump (JOBS.md 15, 16, 18), through the start. The tests
+// Radar, mission star map and hyperspace jump, through the start. The tests
 // put the pirate ahead of the ship and the ship at the portal, as shortcuts for flying there.
 using System;
 using System.Linq;

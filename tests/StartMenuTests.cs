@@ -1,4 +1,4 @@
-// The start menu (JOBS.md 1-6), through the start.
+// The start menu, through the start.
 using System.IO;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Steering and NPC assets (JOBS.md 30), called as the pirate and missile scripts call them.
+// Steering and NPC assets, called as the pirate and missile scripts call them.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

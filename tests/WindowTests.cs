@@ -1,4 +1,4 @@
-// The cockpit's windows (JOBS.md 17, 19-24), through the start. Save in the markets is read by
+// The cockpit's windows, through the start. Save in the markets is read by
 // MouseManager over a screen area, so the tests click there with the mouse.
 using System.IO;
 using System.Linq;

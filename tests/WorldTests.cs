@@ -1,4 +1,4 @@
-// The world of the game scene (JOBS.md 7, 8, 25, 28, 29), through the start.
+// The world of the game scene, through the start.
 using System;
 using System.Linq;
 using UnityEngine;
