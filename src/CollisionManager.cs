@@ -47,7 +47,6 @@ public class CollisionManager : MonoBehaviour {
 	{
 		switchRenderer("HullMesh", false);
 		switchRenderer("ShipWreck", true);
-		var shipMem = dataSystem.PlayerLocationV3;
 		if (once)
 		{
 			once = false;

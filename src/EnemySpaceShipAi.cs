@@ -392,7 +392,7 @@ class EnemySpaceShipAi : MonoBehaviour {
                     collisionObjects[i].GObject.SetActive(false);
 					collisionObjects[i].GObject.name = string.Empty;
 	                collisionObjects[i].GOname = string.Empty;
-					collisionObjects[i].GOscale = new Vector3(0,0,0);
+					collisionObjects[i].GOscale = Vector3.zero;
                 }
                 else
                 {

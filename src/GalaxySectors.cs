@@ -174,14 +174,10 @@ public class GalaxySectors : MonoBehaviour
 		// planNumber restarts at 0, so the new systems are numbered 1 to 256.
 		properties.planNumber=0;
 		properties.galsize=256;
-		int vb=0;
-		vb=stringMemory.iGlobalStringGetInt(192);
-		int vc=0;
-		vc=stringMemory.iGlobalStringGetInt(194);
-		int vd=0;
-		vd=stringMemory.iGlobalStringGetInt(195);
-		int g=0;
-		g=stringMemory.iGlobalStringGetInt(183);
+		int vb=stringMemory.iGlobalStringGetInt(192);
+		int vc=stringMemory.iGlobalStringGetInt(194);
+		int vd=stringMemory.iGlobalStringGetInt(195);
+		int g=stringMemory.iGlobalStringGetInt(183);
 		if(vb!=0 &&vc!=0)
 		{
 			if(trg==1)
@@ -220,12 +216,10 @@ public class GalaxySectors : MonoBehaviour
 	  PlanetSystem psy=new PlanetSystem();
 	  properties.planNumber++;
       string[] suffix=new string[64];
-      string vn=string.Empty;
       // Splits the 64-character table into one-letter entries, which the name pairs index below.
       for(int i=0;i<64;i++)
       {
-      	vn=stringFunction.iStringMid(suffixString,i,1);
-      	suffix[i]=vn;
+      	suffix[i]=stringFunction.iStringMid(suffixString,i,1);
       }
       int cnt;
       int x1,y1,z1;
@@ -262,14 +256,13 @@ public class GalaxySectors : MonoBehaviour
       psy.population+=psy.govtype+1;
  
       // For the same values: ((5^7)+3)*(3+4) = 35, then 35*33*8 = 9240.
-      psy.productivity=(int)((psy.economy^7)+3)*(psy.govtype+4);
+      psy.productivity=((psy.economy^7)+3)*(psy.govtype+4);
       psy.productivity*=psy.population*8;
       
  
       // Uses bits 8 to 11 of the advanced w2 plus x, giving 256*11 = 2816 up to 256*26+255 = 6911.
       psy.radius=256*(((int)(ss.w2>>8)&15)+11)+(int)psy.x;
       
-      string stringpurpose9=psy.radius.ToString();
       if(properties.planNumber==properties.curPlanet)
       {
       stringMemory.iGlobalStringSet(psy.radius+string.Empty,200);//planet radius
@@ -280,8 +273,7 @@ public class GalaxySectors : MonoBehaviour
       // HC copies economy, and hazard is twice the economy as text; both go into the record
       // unchanged.
       psy.HC=psy.economy;
-      int vh=psy.economy*2;
-      psy.hazard=vh+string.Empty;
+      psy.hazard=psy.economy*2+string.Empty;
       // Reloads the description generator from the advanced seed, so each system's text is fixed
       // by its own seed state.
       goatsoupseed.ga=(seed.w1&255);
@@ -362,17 +354,15 @@ public class GalaxySectors : MonoBehaviour
 	/// Truncates toward zero: 48 gives 4.8 and returns 4.
 	/// </summary>
 	int rndPlanet(float conv)
-	{	int j=0;
-		j=(int)(conv*0.1);
-        return j;
+	{
+        return (int)(conv*0.1);
 	}
     /* tweak the seed to produce the next number in the sequence */
 	uint tweakseed(SeedType ss)
     { 
      // Sums the three words, wrapping on uint overflow in unchecked context, and shifts them left
      // by one word; callers use both the in-place change and the returned new w2.
-     uint temp = 0;
-     temp = ss.w0 + ss.w1 + ss.w2;
+     uint temp = ss.w0 + ss.w1 + ss.w2;
      ss.w0 = ss.w1;
      ss.w1 = ss.w2;
      ss.w2 = temp;
@@ -383,10 +373,8 @@ public class GalaxySectors : MonoBehaviour
      /// </summary>
      uint rotatel(uint x)
     {
-     uint r7 = 0;
-     uint r = 0;
-	 r7=x&128;//check for add bit
-     r=(2*(x&127))+(r7>>7);//if add_bit is 128 r is incremented by 1
+	 uint r7=x&128;//check for add bit
+     uint r=(2*(x&127))+(r7>>7);//if add_bit is 128 r is incremented by 1
      return r;
     }
 	/// <summary>
@@ -430,7 +418,7 @@ public class GalaxySectors : MonoBehaviour
       {
         nextgalaxy(seed);   
       }      
-      PlanetSystem psy=new PlanetSystem();
+      PlanetSystem psy;
       string world=string.Empty;
       for(y=0; y<properties.galsize; ++y)
       {
@@ -438,15 +426,14 @@ public class GalaxySectors : MonoBehaviour
         
         world=string.Empty+psy.currentplanet;
         world=world+','+psy.names[0];
-        string worldt=world;
         
-        world=worldt+','+psy.x+','+psy.y;
+        world=world+','+psy.x+','+psy.y;
         world=world+','+0;
         world=world+','+psy.radius;
         world=world+','+psy.govtype;
         world=world+','+psy.economy;
         // The shift divides by 8, so 33 becomes 4.
-        world=world+','+((int)psy.population>>3);
+        world=world+','+(psy.population>>3);
         world=world+','+psy.productivity;
         world=world+','+(psy.techlev+1);
         world=world+','+psy.HC;
@@ -672,7 +659,6 @@ public class GalaxySectors : MonoBehaviour
             "wet ",
             "frozen ",
             "broken "};
-	    desc_List=new string[blob.Length];
 	    desc_List=blob;
 
     }
@@ -776,14 +762,12 @@ public class GalaxySectors : MonoBehaviour
 		int n=0;
 		int a=4;
 		string g=string.Empty;
-		int num=desc_List.Length;
-		num=tokenStr.Length;
+		int num=tokenStr.Length;
 		for(int j=0;j<num;j++)
 		{ 	n=text2dec(tokenStr[j]);
 			a=(gen_rnd_number())&3;
 			
-			int f1=desc_List.Length;
-			if(n>0 && (n+a)<f1)
+			if(n>0 && (n+a)<desc_List.Length)
 			{	
 				tokenizer=tokenizer+desc_List[n+a]+" "+g;
 			}
@@ -807,9 +791,7 @@ public class GalaxySectors : MonoBehaviour
 	                           "0x9E","0x9F","0xA0","0xA1","0xA2","0xA3","0xA4",
 	                           "0xB0","0xB1","0xB2"};
 	    int k=hex.Length;
-	    string hext=string.Empty+txt;
 	    int f=stringFunction.iStringFind(txt,"0x",false);
-	    hext=hext+string.Empty+f;
 	    if(f!=-1)//found so skip
 	    {
 			for(int i=0;i<k;i++)

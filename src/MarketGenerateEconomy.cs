@@ -97,8 +97,7 @@ public class MarketGenerateEconomy : ScriptableObject
 	    int numberOfCargo=0;
 	    int i=0;
 	    int units=0;
-	    string outPutDescription=string.Empty;
-	    outPutDescription="Galaxy Trade Net\n";
+	    string outPutDescription="Galaxy Trade Net\n";
 	    outPutDescription+="Commodity    Price   Quantity   Cargo   Prev. Cost\n";
 	    
 		// The bound stops one row early, so the final row, which names the empty entry, is never

@@ -244,7 +244,6 @@ public class MarketTradeAccess : MonoBehaviour{
 		}
 
 		//--------------------------------
-		int price=0;
 		if (Input.GetKey (KeyCode.LeftArrow) && kTime<0) {
 			sell (); 
 			kTime = 10;
@@ -490,7 +489,7 @@ public class MarketTradeAccess : MonoBehaviour{
 			}
 				
 			string result = products [k].commodity + "," + products [k].price + "," + products [k].stock + "," + products [k].cargo + "," + products [k].buy;
-			stringMemory.iGlobalStringSet (result, (int)localMemory + k);
+			stringMemory.iGlobalStringSet (result, localMemory + k);
 			totCargo = totCargo + (1 * products [k].cargo);
 		}
 

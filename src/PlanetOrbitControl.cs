@@ -86,7 +86,6 @@ public class PlanetOrbitControl : MonoBehaviour
 	{
 		if (dist < planetRadius)
 		{
-			Vector3 scale = GetComponent<Transform>().transform.localScale;
 			//planet insideR
 			stringMemory.iGlobalStringSet("EXPLODE " + planetRadius + " : " + dist, 126);
 		}

@@ -38,8 +38,7 @@ public class PlayerCombatSystem : MonoBehaviour
 			comText = GetComponent<Text> ();
 		}
 	
-		string[] nameList = {"Laser Cannon",  "Portside Missile", "Starboard Missile"};
-		weaponName = nameList;
+		weaponName = new string[] {"Laser Cannon",  "Portside Missile", "Starboard Missile"};
 		missileA = GameObject.FindGameObjectWithTag("HommingMissileA");
 		missileB = GameObject.FindGameObjectWithTag("HommingMissileB");
 		missileATran = missileA.GetComponent<Transform>();
@@ -229,9 +228,7 @@ public class PlayerCombatSystem : MonoBehaviour
 
 	void LaserHit(PlayerLaserSystem laserBeam, Vector3 xyzCraftV)
 	{
-		Vector3 pointV = Vector3.zero;
-
-		pointV = laserBeam.contactPoint ;
+		Vector3 pointV = laserBeam.contactPoint ;
 
 		float distance = Vector3.Distance(pointV, xyzCraftV);
 

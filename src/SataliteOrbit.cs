@@ -16,7 +16,7 @@ public class SataliteOrbit : MonoBehaviour
         createNode();
         
         //start upscale
-        Vector3 scaler = new Vector3(1, 1, 1);
+        Vector3 scaler = Vector3.one;
         transform.localScale += scaler;
         //centre around star
         Vector3 node = targeOrbit.transform.root.position;

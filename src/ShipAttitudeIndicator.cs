@@ -48,10 +48,7 @@ public class ShipAttitudeIndicator : MonoBehaviour
 
 	void setupGUIElements()
 	{
-		Vector3 posn = new Vector3();
-		posn = Vector3.zero;
-
-		solPlaneInd = Instantiate(GOlevelInd, posn, Quaternion.identity) as GameObject;
+		solPlaneInd = Instantiate(GOlevelInd, Vector3.zero, Quaternion.identity);
 		solPlaneInd.transform.SetParent(GetComponent<RectTransform>(), false);
 		solPlaneInd.SetActive(true);
 

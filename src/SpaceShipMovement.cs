@@ -485,8 +485,7 @@ public class SpaceShipMovement : MonoBehaviour
 
 	float Speed(Transform objTrans)
 	{
-		float speed = 0;
-		speed = (Vector3.Distance(objTrans.position, lastPos) / Time.deltaTime);
+		float speed = (Vector3.Distance(objTrans.position, lastPos) / Time.deltaTime);
 
 		lastPos = objTrans.position;
 

@@ -427,10 +427,9 @@ public string iStringReplace(string inStr, string srtFind, string strChange)
 */
 public string[] stringSplit(string inStr, string chr)
 {
-	string[] text = null;
 	char[] delimiter = chr.ToCharArray();  
 
-	text = inStr.Split(delimiter);
+	string[] text = inStr.Split(delimiter);
 	return text;
 }
 /* Find a sting with in an existing string

@@ -42,8 +42,7 @@ public class StationCollisionManager : MonoBehaviour {
 
         stationOrbit = FindObjectOfType<SpaceStationOrbit>();
 
-        Collider[] sphere = Physics.OverlapSphere(this.transform.position, 575f);
-        stationColliders = sphere;
+        stationColliders = Physics.OverlapSphere(this.transform.position, 575f);
 
         swap = false;
         hold = true;

@@ -23,8 +23,7 @@ public class SteeringEvade : ScriptableObject {
     }
 
     public Vector3 doEvade(Vector3 targetPosition, Vector3 NPCPos, Vector3 steering, float MaxVelocity) {
-        Vector3 desiredV = Vector3.zero;
-        desiredV = (NPCPos - targetPosition).normalized;
+        Vector3 desiredV = (NPCPos - targetPosition).normalized;
         return desiredV * MaxVelocity;
     }
 }

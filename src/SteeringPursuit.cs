@@ -10,11 +10,8 @@ public class SteeringPursuit : ScriptableObject
 public Vector3 pursuit(Transform npcTrans, Transform target, Rigidbody targetRB, float moveSpeed, float rotationSpeed)
 {
 
-    Transform targetTrans = target;
-    Rigidbody targetRBody = targetRB;
-
-    float dist = Vector3.Distance(targetTrans.position, npcTrans.position);
-    float velocityMagnitude = targetRBody.velocity.magnitude;
+    float dist = Vector3.Distance(target.position, npcTrans.position);
+    float velocityMagnitude = targetRB.velocity.magnitude;
 
     float predictionTime;
 
@@ -33,21 +30,17 @@ public Vector3 pursuit(Transform npcTrans, Transform target, Rigidbody targetRB,
 
     }
 
-    return targetTrans.position + targetRBody.velocity * predictionTime;
+    return target.position + targetRB.velocity * predictionTime;
 
 }
 
 public Vector3 doPursue(Vector3 targetPosition, Vector3 NPCTrans, float maxSeekAccel, Vector3 velocity, float minDistance)
 {
-    Vector3 direction = velocity;
-
     float dist = Vector3.Distance(targetPosition, NPCTrans);
     
-    direction = (targetPosition - NPCTrans).normalized;
+    Vector3 direction = (targetPosition - NPCTrans).normalized;
 
-    float followDist = minDistance;
-
-    if (dist > followDist)
+    if (dist > minDistance)
     {
         direction *= maxSeekAccel * Time.deltaTime;
 

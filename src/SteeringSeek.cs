@@ -16,10 +16,7 @@ public class SteeringSeek : ScriptableObject
 
     public Vector3 doSeek(Vector3 targetPosition, Vector3 NPCTrans, float maxSeekAccel)
     {
-        Vector3 direction = Vector3.zero;
-     
-        
-        direction = (targetPosition - NPCTrans).normalized;
+        Vector3 direction = (targetPosition - NPCTrans).normalized;
 
         direction *= maxSeekAccel * 2;
 

@@ -11,8 +11,7 @@ public class SunLite : MonoBehaviour
     #region Methods
     private void Start()
     {
-        Light light = GetComponent<Light>();
-        glow = light;
+        glow = GetComponent<Light>();
     }
 
     public static void SwitchLite()

@@ -35,9 +35,7 @@ public class TTSpeechBuffer : MonoBehaviour
 	void Update()
 	{
 		string tmpStr = string.Empty;
-		string speakIn = string.Empty;
-
-		speakIn = speakData.textInput;
+		string speakIn = speakData.textInput;
 
 		if (smartTest(speakIn)) // test if buffer contain the same message again. If so bin the second one.
 		{

@@ -66,9 +66,8 @@ public class TTSpeechV1 : MonoBehaviour
 		}
 		string safeSentence = (speakSentence ?? string.Empty).Replace(@"\", string.Empty).Replace(dquote, string.Empty);
 		Arguments = Arguments + speed + " " + pitch + " -v " + genV1 + Gender + toneV1 + " " + dquote + safeSentence + dquote;
-		Process p = new Process();
 		string exePath =  Application.dataPath + "/espeak/espeak.exe";
-		p = Process.Start(new ProcessStartInfo(exePath)
+		Process p = Process.Start(new ProcessStartInfo(exePath)
 		{
 			WindowStyle = ProcessWindowStyle.Hidden,
 			Arguments = Arguments + " --path=" + dquote + exePath + dquote + " "

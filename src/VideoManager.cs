@@ -15,7 +15,7 @@ public class VideoManager: MonoBehaviour {
     }
    public void vPlay(string name){
      setUp();
-     Video v = new Video();
+     Video v;
      if(prevNamePlay != name){
          v = System.Array.Find(videos, video => video.name == name);
      if(v == null){
@@ -29,7 +29,7 @@ public class VideoManager: MonoBehaviour {
    }
 
    public void vStop(string name){
-     Video v = new Video();
+     Video v;
      if(prevNameStop != name){
      v= System.Array.Find(videos,video=> video.name == name );
      if(v == null){
@@ -43,7 +43,7 @@ public class VideoManager: MonoBehaviour {
      
    }
     public void vPause(string name){
-     Video v = new Video();
+     Video v;
      if(prevNamePause != name){
      v= System.Array.Find(videos,video=> video.name == name);
      if(v == null){
@@ -60,9 +60,7 @@ public class VideoManager: MonoBehaviour {
    private GameObject getCamera(string name){
        foreach(Camera camera in FindObjectsOfType<Camera>()){
            if(camera.name == name){
-                string cameraName = camera.name;
-               GameObject cameraObj = GameObject.Find(cameraName);
-               return cameraObj;
+               return GameObject.Find(camera.name);
            }
        }
        return null;

@@ -53,9 +53,7 @@ public class gMathFunctions : ScriptableObject
     public bool iVectorCompare(Vector3 sourceV, Vector3 targetV, float compare)
     {
 
-        Vector3 toCompare;
-
-        toCompare = (sourceV - targetV);
+        Vector3 toCompare = (sourceV - targetV);
 
         float mag = toCompare.magnitude;
 

@@ -163,8 +163,7 @@ public class gStringFunction : ScriptableObject
         result = iStringLeft(str, 1).ToUpper();
 
         // grab string from arrary
-        string sorted = string.Empty;
-        sorted = iStringRight(str, (str.Length - 1));
+        string sorted = iStringRight(str, (str.Length - 1));
 
         // turn lower case
         str = iStringToLower(sorted);

@@ -151,7 +151,6 @@ public class getClosePlanets : MonoBehaviour
     {
         bool found = false;
         string stringV;
-        int cnt = 0;
 
         // Get new data - 179
         stringV = stringMemory.iGlobalStringGet(179);
@@ -210,11 +209,10 @@ public class getClosePlanets : MonoBehaviour
         int distSample = 9;
 
         // get current planet index and
-        int mammoth = 255 + currentplan;
         int totPlan = stringMemory.iGlobalStringGetInt(209);
 
         //get closetplanet data from node
-        planStr = stringMemory.iGlobalStringGet(mammoth);
+        planStr = stringMemory.iGlobalStringGet(255 + currentplan);
 
         string[] origPos = stringFunction.iStringSplit(planStr, ",");
         Vector3 postV = getVec(origPos);
@@ -245,11 +243,9 @@ public class getClosePlanets : MonoBehaviour
     {
         float vecx = 0, vecy = 0;
         int length = vec.Length;
-        string ylen = string.Empty;
 
         if (length > 1)
         {
-            ylen = ylen + vec[3] + ":" + length;
             vecx = stringFunction.iStringValFloat(vec[2]);
             vecy = stringFunction.iStringValFloat(vec[3]);
         }
