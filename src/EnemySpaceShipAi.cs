@@ -335,14 +335,14 @@ class EnemySpaceShipAi : MonoBehaviour {
 
 	float Speed(Vector3 velocity){
 
-		float xm = 1;
+		float targetSpeed = 1;
 
 		if(prevVector != velocity){
-			xm = (velocity - prevVector).magnitude / Time.deltaTime;
+			targetSpeed = (velocity - prevVector).magnitude / Time.deltaTime;
 			prevVector = velocity;
 		}
 
-		return xm;
+		return targetSpeed;
 	}
 	//================= get satellite gameobjects ====================================
 

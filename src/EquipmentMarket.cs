@@ -60,14 +60,14 @@ public class EquipmentMarket : MonoBehaviour {
     private int localMemory;
     private int move;
     private float kTime;
-    private bool sBool;
+    private bool unsaved;
     private bool openMarket;
     
     // Start is called before the first frame update
     void Start()
     {
         localMemory = 229;
-        sBool = false;
+        unsaved = false;
         showButtons(false);
     }
 
@@ -88,10 +88,10 @@ public class EquipmentMarket : MonoBehaviour {
             }
             if (OBJ.iMouseOverAreaClick(SaveButton, 99f, 7f, 50f, 24f, new Color(0.00f, 1.00f, 1.00f, 1.00f)))
             {
-                if (sBool == true)
+                if (unsaved == true)
                 {
                     saveCargo();
-                    sBool = false;
+                    unsaved = false;
                 }
                 FindObjectOfType<SoundManager>().aPlay("menuButton");
             }
@@ -129,7 +129,7 @@ public class EquipmentMarket : MonoBehaviour {
         FindObjectOfType<SoundManager>().aPlay("menuButton");
         localMemory = 229;
         totalProducts = products.Length - 1;
-        sBool = false;
+        unsaved = false;
         SaveButton.SetActive(true);
         NextButton.SetActive(false);
         PrevButton.SetActive(false);
@@ -195,7 +195,7 @@ public class EquipmentMarket : MonoBehaviour {
         {
             buy();
             kTime = 20;
-            sBool = true;
+            unsaved = true;
         }
         display();
         textFooter.color = new Color(0, 255, 255, 255);

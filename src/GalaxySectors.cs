@@ -136,15 +136,15 @@ public class GalaxySectors : MonoBehaviour
 		
 		// The log path is the Documents folder plus the pName preference with tabs removed; when
 		// that file is absent, the fixed default log file is loaded instead.
-		string varr=string.Empty;
+		string logPath=string.Empty;
 		string infoOwner=PlayerPrefs.GetString("pName");
 		string localpath=System.Environment.ExpandEnvironmentVariables("%USERPROFILE%\\My Documents");
 		localpath=stringFunction.iStringReplace(localpath,"\\","/");
 		infoOwner=stringFunction.iStringReplace(infoOwner, "\t", string.Empty);;
-		varr=localpath+"/ZenveLio/G5 Galactic Highway/Resources/LogFile/"+infoOwner+"-Log file.log";
-		if(!File.Exists(varr))
-			varr=localpath+"/ZenveLio/G5 Galactic Highway/Resources/LogFile/JamersonLog file.log";
-		fileFunctions.LoadLogFile(varr);
+		logPath=localpath+"/ZenveLio/G5 Galactic Highway/Resources/LogFile/"+infoOwner+"-Log file.log";
+		if(!File.Exists(logPath))
+			logPath=localpath+"/ZenveLio/G5 Galactic Highway/Resources/LogFile/JamersonLog file.log";
+		fileFunctions.LoadLogFile(logPath);
 		
 		
 		// Builds once at start with trigger 0, which takes the galaxy from slot 194; slot 120 is
@@ -157,10 +157,10 @@ public class GalaxySectors : MonoBehaviour
 	{
 		// Slot 120 works as a request flag: a value of 0 or more is passed on as the trigger, and
 		// writing -1 afterwards makes each request run only once.
-		int vart=stringMemory.iGlobalStringGetInt(120);
-		if(vart>-1)
+		int request=stringMemory.iGlobalStringGetInt(120);
+		if(request>-1)
 		{
-			GenerateGalaxySector(vart);
+			GenerateGalaxySector(request);
 			stringMemory.iGlobalStringSet("-1",120);
 		}
 	}
@@ -174,27 +174,27 @@ public class GalaxySectors : MonoBehaviour
 		// planNumber restarts at 0, so the new systems are numbered 1 to 256.
 		properties.planNumber=0;
 		properties.galsize=256;
-		int vb=stringMemory.iGlobalStringGetInt(192);
-		int vc=stringMemory.iGlobalStringGetInt(194);
-		int vd=stringMemory.iGlobalStringGetInt(195);
-		int g=stringMemory.iGlobalStringGetInt(183);
-		if(vb!=0 &&vc!=0)
+		int targetGalaxy=stringMemory.iGlobalStringGetInt(192);
+		int currentGalaxy=stringMemory.iGlobalStringGetInt(194);
+		int targetPlanet=stringMemory.iGlobalStringGetInt(195);
+		int currentPlanet=stringMemory.iGlobalStringGetInt(183);
+		if(targetGalaxy!=0 &&currentGalaxy!=0)
 		{
 			if(trg==1)
 			{
-				properties.galaxynumber=vb;
-				properties.curPlanet=vd;
+				properties.galaxynumber=targetGalaxy;
+				properties.curPlanet=targetPlanet;
 			}
 			else if(trg==2)
 			{
-				properties.galaxynumber=vb;
-				properties.curPlanet=vd;
+				properties.galaxynumber=targetGalaxy;
+				properties.curPlanet=targetPlanet;
 			}
 			else
-			{    if(vc!=0)
-				properties.galaxynumber=vc;
-				if(g!=0)
-				properties.curPlanet=g;
+			{    if(currentGalaxy!=0)
+				properties.galaxynumber=currentGalaxy;
+				if(currentPlanet!=0)
+				properties.curPlanet=currentPlanet;
 			}
 			// Galaxy numbers below 1 fall back to galaxy 1, planet 7.
 			if(properties.galaxynumber<1)
@@ -663,10 +663,10 @@ public class GalaxySectors : MonoBehaviour
 
     }
 	/// <summary>
-	/// True drives the expansion loop; goat_soup sets it back to true before returning, so every
+	/// expand drives the expansion loop; goat_soup sets it back to true before returning, so every
 	/// call starts with the loop enabled.
 	/// </summary>
-	private bool True;
+	private bool expand;
 	string oldString="ha ha ";
 	/// <summary>
 	/// Expands the fixed template with repeated compiler passes until no 0x token is left or 256
@@ -683,29 +683,29 @@ public class GalaxySectors : MonoBehaviour
 		if(original!=oldString)
 		{
 			oldString="0x8F is 0x97";
-			True=true;
+			expand=true;
 		}
 		psy.names[0]=stringFunction.iStringReplace(psy.names[0],".",string.Empty);//remove .
 		// Builds the adjective. If the lowercase name starts with o, e or i, the capitalised name
 		// is kept with any ian removed. Otherwise ian is appended and ii folds to i, so Rari
 		// becomes Rarian and Dosa becomes Dosaian.
-		string geuss=stringFunction.iStringToLower(psy.names[0]);
-		geuss=stringFunction.iStringReplace(geuss,"+ian","ian");//remove + ian
-		if(nameing(geuss,"o")||nameing(geuss,"e")||nameing(geuss,"i"))
+		string adjective=stringFunction.iStringToLower(psy.names[0]);
+		adjective=stringFunction.iStringReplace(adjective,"+ian","ian");//remove + ian
+		if(nameing(adjective,"o")||nameing(adjective,"e")||nameing(adjective,"i"))
 		{
-			geuss=stringFunction.iStringToCapitlize(psy.names[0]);
-	    	geuss=stringFunction.iStringReplace(geuss,"+ian",string.Empty);//remove + ian
+			adjective=stringFunction.iStringToCapitlize(psy.names[0]);
+	    	adjective=stringFunction.iStringReplace(adjective,"+ian",string.Empty);//remove + ian
 	    	
-	    	geuss=stringFunction.iStringReplace(geuss,"ian",string.Empty);//remove ian=>yatilovian=yatilov
+	    	adjective=stringFunction.iStringReplace(adjective,"ian",string.Empty);//remove ian=>yatilovian=yatilov
 		}
 		else
-		{	geuss=stringFunction.iStringToCapitlize(psy.names[0]);
-			geuss+="ian";//->yatilovian
-	    	geuss=stringFunction.iStringReplace(geuss,"ii","i");//remove ii=> yatilovi,an=yatilovian
+		{	adjective=stringFunction.iStringToCapitlize(psy.names[0]);
+			adjective+="ian";//->yatilovian
+	    	adjective=stringFunction.iStringReplace(adjective,"ii","i");//remove ii=> yatilovi,an=yatilovian
 		}
 		// Each pass expands every token once; the chosen phrases may hold more tokens, which later
 		// passes expand.
-		while(True)
+		while(expand)
 		{	
 			c++;
 			int n=stringFunction.iStringFind(original,"0x",false);
@@ -714,7 +714,7 @@ public class GalaxySectors : MonoBehaviour
 				original=compiler(original);
 			}
 			else
-			{	True=false;
+			{	expand=false;
 			}
 
 			// limit caps the work at 256 passes; the pass that reaches 0 breaks before the tidy-up
@@ -723,7 +723,7 @@ public class GalaxySectors : MonoBehaviour
 			{	limit--;
 		    }
 		    if(limit==0)
-		    {True=false;
+		    {expand=false;
 		     break;
 		     
 		    }
@@ -734,10 +734,10 @@ public class GalaxySectors : MonoBehaviour
 		    original=stringFunction.iStringReplace(original,"  "," ");
 		    original=stringFunction.iStringReplace(original," s ","s");
 		    original=stringFunction.iStringReplace(original,"+ian",string.Empty);//remove + ian
-		    original=stringFunction.iStringReplace(original,"<name>",geuss);
+		    original=stringFunction.iStringReplace(original,"<name>",adjective);
 
 		}
-		True=true;
+		expand=true;
 		return original;
     }
 	/// <summary>

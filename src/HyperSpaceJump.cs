@@ -209,12 +209,12 @@ public class HyperSpaceJump : MonoBehaviour {
     private void hyperJump()
     {
         hsJump.fuel = stringMemory.iGlobalStringGetFloat(186);
-        bool mD = false;
+        bool lowFuel = false;
         
         if (hsJump.fuel <= 2.0f)
         {
             hsJump.tJump = 1;
-            mD = true;
+            lowFuel = true;
         }
         
         if (hsJump.tJump > 0)
@@ -235,13 +235,13 @@ public class HyperSpaceJump : MonoBehaviour {
                 {
                     videoManager.vStop("HyperJumpFixed");
                 }
-                deintialize(mD);
-                if (mD == false)
+                deintialize(lowFuel);
+                if (lowFuel == false)
                 {
                     genEconomy.Market();
                     creatPlanets.buildPlanets();
                 }
-                mD = false;
+                lowFuel = false;
             }
             
             tempSpeedControl();
@@ -267,9 +267,9 @@ public class HyperSpaceJump : MonoBehaviour {
         }
         stringMemory.iGlobalStringSet("" + ffuel, 134);
     }
-    private void deintialize(bool de)
+    private void deintialize(bool lowFuel)
     {
-        if (de == false)
+        if (lowFuel == false)
         {
 		    string curPlanet = stringMemory.iGlobalStringGet(196);
 		    string x = "" + dataSystem.ValueObject[1];
@@ -294,7 +294,7 @@ public class HyperSpaceJump : MonoBehaviour {
 		stringMemory.iGlobalStringSet("", 48);
 		initalize = false;
         enableCamera = true;
-        de = false;
+        lowFuel = false;
     }
 
     void saveGMemory()

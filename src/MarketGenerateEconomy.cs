@@ -58,7 +58,7 @@ public class MarketGenerateEconomy : ScriptableObject
 	{
 		// Columns 0 to 3 are base price, economy gradient, base supply and fluctuation mask;
 		// column 5 indexes name_of_Commodity.
-		int[] commodityCounter =new int[]{19,  -2,  6,  1, 0,  0,
+		int[] commodityTable =new int[]{19,  -2,  6,  1, 0,  0,
 			            20,  -1, 10,  3,  0,  1,
 			            65,  -3,  2,  7,  0,  2,
 			            40,  -5,226, 31,  0,  3,
@@ -102,14 +102,14 @@ public class MarketGenerateEconomy : ScriptableObject
 	    
 		// The bound stops one row early, so the final row, which names the empty entry, is never
 		// priced.
-		for (int j=0;j<commodityCounter.Length-6;j+=6)
+		for (int j=0;j<commodityTable.Length-6;j+=6)
 		{	
-		    int basePrice = commodityCounter[j];
-		    int gradientPrice = commodityCounter[j+1];
-		    int baseSupply = commodityCounter[j+2];
-		    int maskFluct =commodityCounter[j+3];
+		    int basePrice = commodityTable[j];
+		    int gradientPrice = commodityTable[j+1];
+		    int baseSupply = commodityTable[j+2];
+		    int maskFluct =commodityTable[j+3];
 		    
-		    string comodityname=name_of_Commodity[commodityCounter[j+5]];
+		    string comodityname=name_of_Commodity[commodityTable[j+5]];
 		    
 		    // Example for row 0 with economy 2 and fluct&6 = 4: units = -4, so stock is
 		    // (6+4+4)&255&63 = 14 and price is ((19+4-4)&255)*6 = 114. A stock sum with bit 7 set

@@ -46,7 +46,7 @@ public class MarketTradeAccess : MonoBehaviour{
 	private int move=0;
 	private int cMax; // get max cargo load 
 	private float kTime;
-	private bool sBool = false;
+	private bool unsaved = false;
 	private bool activeMarket;
 	private bool reload;
 
@@ -73,7 +73,7 @@ public class MarketTradeAccess : MonoBehaviour{
 
 	void Start(){
 
-		sBool = false;
+		unsaved = false;
 
 		closeButtons ();
 
@@ -104,9 +104,9 @@ public class MarketTradeAccess : MonoBehaviour{
 			}
 
 			if (OBJ.iMouseOverAreaClick (SaveButton, 99, 7, 50, 24, new Color (0, 1, 1, 1))) { 
-				 if (sBool) {
+				 if (unsaved) {
 					saveCargo ();
-					sBool = false;
+					unsaved = false;
 				}
 
 				FindObjectOfType<SoundManager> ().aPlay ("menuButton");
@@ -247,13 +247,13 @@ public class MarketTradeAccess : MonoBehaviour{
 		if (Input.GetKey (KeyCode.LeftArrow) && kTime<0) {
 			sell (); 
 			kTime = 10;
-			sBool = true;
+			unsaved = true;
 		}
 		//--------------------------------
 		if (Input.GetKey (KeyCode.RightArrow) && kTime<0) {  
 			buy ();
 			kTime = 10;
-			sBool = true;
+			unsaved = true;
 		}
 
 		// UpdateUI

@@ -83,7 +83,7 @@ public class PlayerCombatSystem : MonoBehaviour
 		}
 		else
 		{
-			StartCoroutine(MyCoroutine());
+			StartCoroutine(HideTargetMarker());
 		}
 
 		if (shipData.damageStatus)
@@ -106,7 +106,7 @@ public class PlayerCombatSystem : MonoBehaviour
 		}
 	}
 
-	IEnumerator MyCoroutine() 
+	IEnumerator HideTargetMarker() 
 	{
 		yield return new WaitForSeconds(5);
 		targetLock.iGameObject.SetActive(false);
@@ -271,13 +271,13 @@ public class PlayerCombatSystem : MonoBehaviour
 
 	void switchRenderer(string nameTag, bool enable)
 	{
-		MeshRenderer[] temp = FindObjectsOfType<MeshRenderer>();
+		MeshRenderer[] renderers = FindObjectsOfType<MeshRenderer>();
 
-		foreach (MeshRenderer tag in temp)
+		foreach (MeshRenderer rend in renderers)
 		{
-			if (tag.tag == nameTag)
+			if (rend.tag == nameTag)
 			{
-				tag.enabled = enable;
+				rend.enabled = enable;
 				break;
 			}
 		}

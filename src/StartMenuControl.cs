@@ -33,7 +33,7 @@ public class StartMenuControl : MonoBehaviour
 	#endregion
 
 	#region privateBuffer
-	private GameManager button;
+	private GameManager gameManager;
 	private SoundManager soundManager;
 	private int keyDelay = -1;
 	private float delay = -1;
@@ -238,7 +238,7 @@ public void OptLogFileBrowser()
 	string tmpPath = string.Empty;
 	OptOpenFileText.text = string.Empty;
 	var dataDisplay = ScreenReSize();
-	string ft2bDisplayText = string.Empty;
+	string fileButtonText = string.Empty;
 
 	
 	const string constPath = @"%USERPROFILE%\My Documents";
@@ -294,14 +294,14 @@ public void OptLogFileBrowser()
 		float fWidth = Screen.width;
 		foreach (FileInfo tFile in texFile)
 		{
-			ft2bDisplayText = "\t" + tFile.Name;
+			fileButtonText = "\t" + tFile.Name;
 
 			tmpPos.x =  dataDisplay.x + 180;
 			Vector3 pos =  new Vector3(tmpPos.x, tmpPos.y, tmpPos.z);
 			tmpPos.y -= 40;
 			Button optButton = Instantiate(OptFileButton, pos, Quaternion.identity, OptScrollViewRect);
 			optButton.transform.SetParent(OptOpenFileText.transform, false);
-			optButton.GetComponentInChildren<Text>().text = ft2bDisplayText;
+			optButton.GetComponentInChildren<Text>().text = fileButtonText;
 			optButton.onClick.AddListener(delegate { OnButtonClicked(optButton); });
 		}
 	}

@@ -11,7 +11,7 @@ public class TTSpeechBuffer : MonoBehaviour
 	float[] timeBuffer;
 	string[] strBuffer;
 
-	int [] test;
+	int [] lengthBuffer;
 	int timer;
 	string speakOld;
 	string prevSpeak;
@@ -26,7 +26,7 @@ public class TTSpeechBuffer : MonoBehaviour
 		timeBuffer = new float[speakData.BufferLength];
 		strBuffer = new string[speakData.BufferLength];
 		System.Array.Fill(strBuffer, string.Empty);
-		test = new int[speakData.BufferLength];
+		lengthBuffer = new int[speakData.BufferLength];
 		speakOld = "t2s";
 		speakData.textInput = speakOld;
 	}
@@ -45,7 +45,7 @@ public class TTSpeechBuffer : MonoBehaviour
 				prevSpeak = speakIn;
 				strBuffer[buffIndex] = speakIn;
 				speakInLen = speakIn.Length;
-				test[buffIndex] = speakInLen;
+				lengthBuffer[buffIndex] = speakInLen;
 				speakIn = string.Empty;
 			}
 			if (strBuffer[buffIndex] != string.Empty)
@@ -107,7 +107,7 @@ public class TTSpeechBuffer : MonoBehaviour
 	private bool smartTest(string txtIn)
 	{
 		bool retVal = true;
-		foreach(int itm in test)
+		foreach(int itm in lengthBuffer)
 		{
 			if (itm == txtIn.Length)
 			{
