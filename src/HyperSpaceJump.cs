@@ -241,7 +241,6 @@ public class HyperSpaceJump : MonoBehaviour {
                     genEconomy.Market();
                     creatPlanets.buildPlanets();
                 }
-                lowFuel = false;
             }
             
             tempSpeedControl();
@@ -294,7 +293,6 @@ public class HyperSpaceJump : MonoBehaviour {
 		stringMemory.iGlobalStringSet("", 48);
 		initalize = false;
         enableCamera = true;
-        lowFuel = false;
     }
 
     void saveGMemory()

@@ -73,9 +73,8 @@ public class PlayerLaserSystem : MonoBehaviour
 	{
 		if (canFire)
 		{
-			Vector3 temp = targetPosition;
 			linerend.SetPosition(0, this.transform.position);
-			linerend.SetPosition(1, temp);
+			linerend.SetPosition(1, targetPosition);
 
 			linerend.enabled = true;
 			laserLight.enabled = true;

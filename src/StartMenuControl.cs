@@ -331,11 +331,9 @@ public void OptOpenLogFile(string fname)
 {
 	soundManager.aPlay("menuButton");
 	string tmpStr = iStringReplace(fname , "\t", string.Empty);
-	string[] tmpTxt = new string[2];
 	if (tmpStr != string.Empty)
 	{
-		tmpTxt[0] = iStringReplace(tmpStr, "-Log file.log", string.Empty);
-		PlayerPrefs.SetString("pName" , tmpTxt[0]);
+		PlayerPrefs.SetString("pName" , iStringReplace(tmpStr, "-Log file.log", string.Empty));
 	}
 
 }
