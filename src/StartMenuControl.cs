@@ -438,11 +438,7 @@ public int iStringFind(string inStr, string strFind, bool lcase)
 	
 	if (!lcase) {inStr = inStr.ToLower();}
 	
-	for (int i = 0; i < inStr.Length; i++)
-	{
-		int strPos = inStr.IndexOf(strFind, i);
-		if ( strPos >= 0) {return strPos;}
-	} 
-	return retv;
+	if (inStr.Length == 0) {return retv;}
+	return inStr.IndexOf(strFind, 0); // the first match, or -1 when there is none
 }
 }// end Startmenucontrol Class

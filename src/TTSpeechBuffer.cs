@@ -91,12 +91,8 @@ public class TTSpeechBuffer : MonoBehaviour
 	{
 		int retv = -1;
 		if (!lcase) {inStr = iStringToLower(inStr); strFind = iStringToLower(strFind);}
-		for (int i = 0; i < inStr.Length; ++i)
-		{
-			int strPos = inStr.IndexOf(strFind, i);
-			return strPos;
-		}
-		return retv;
+		if (inStr.Length == 0) {return retv;}
+		return inStr.IndexOf(strFind, 0);
 	}
 
 	public string iStringToLower(string inStr)

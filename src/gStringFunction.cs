@@ -91,17 +91,14 @@ public class gStringFunction : ScriptableObject
                     strFind = iStringToLower(strFind);
                 }
 
-                // run through the string until we find or the end of the string
-                for (int i = 0; i < inStr.Length; i++)
-                {
-                    // find the possition of the key string in the main string
-                    int s = inStr.IndexOf(strFind, i);
+                // find the possition of the key string in the main string; a search from the
+                // start finds the first match, so a search from any later index finds no other
+                int s = inStr.IndexOf(strFind, 0);
 
-                    // if our found position is greater then 0 then we have a match
-                    if (s >= 0)
-                    {
-                        return s; // return the key string position
-                    }
+                // if our found position is greater then 0 then we have a match
+                if (s >= 0)
+                {
+                    return s; // return the key string position
                 }
 
 
